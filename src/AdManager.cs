@@ -1,0 +1,81 @@
+using UnityEngine;
+
+public class AdManager : MonoBehaviour {
+  public CoinInfo coinInfo_script;
+
+  public AdCall adCall_script;
+
+  public AfterShop afterShop_script;
+
+  public RewardAd rewardAd_script;
+
+  public Ad_RemoteConfigData ad_data;
+  public string adCompany;
+
+  private class WatchAdClass {
+      public System.DateTime date;
+      public int count;
+  }
+  
+  private void Start() {
+    CheckAvailable();
+  }
+
+  /// <summary>
+  /// watchInfo holds [views today, day of month, month]; a new day or month resets the count to 0
+  /// and allows a view.
+  /// </summary>
+  private bool CheckAvailable() {
+    var enable = false;
+    var getArrayInt = PlayerPrefsX.GetIntArray("watchInfo", 0, 3);
+    if (System.DateTime.Now.Day != getArrayInt[1] || System.DateTime.Now.Month != getArrayInt[2]) {
+      getArrayInt[0] = 0;
+      getArrayInt[1] = System.DateTime.Now.Day;
+      getArrayInt[2] = System.DateTime.Now.Month;
+      enable = true;
+      PlayerPrefsX.SetIntArray("watchInfo", getArrayInt);
+    }
+    else if (getArrayInt[0] < ad_data.adPerDay)
+      enable = true;
+
+    return enable;
+  }
+
+  /// <summary>
+  /// Counts a view only once its reward is granted, so unfinished views do not use the daily limit.
+  /// </summary>
+  private void SetAdWatchInfo() {
+    var getArrayWatch = PlayerPrefsX.GetIntArray("watchInfo", 0, 3);
+    getArrayWatch[0]++;
+    PlayerPrefsX.SetIntArray("watchInfo", getArrayWatch);
+  }
+
+  public void Button_ShowAd() {
+    ShowAd_GetInfo(DailyReward.RewardEnum.coin, ad_data.rewardCoin);
+  }
+
+  /// <summary>
+  /// The reward is stored before the video plays, because the finish callback only grants what was
+  /// stored.
+  /// </summary>
+  public void ShowAd_GetInfo(DailyReward.RewardEnum rewardType, int amount, Vector3 coinPos = default(Vector3), RewardAd.RewardMenuEnum rewardMenuType = RewardAd.RewardMenuEnum.none) {
+    if (CheckAvailable()) {
+      rewardAd_script.SetRewardInfo(rewardType, amount, coinPos, rewardMenuType);
+      adCall_script.ShowAd();
+    }
+    else {
+      Debug.Log(">>> sorry, reached MAX adPerDay <<<");
+      Toast.instance.SetData(Toast.ToastEnum.adMaxReached);
+    }
+  }
+
+  public void ShowAd_InterstitialAd() {
+    adCall_script.ShowAd_InterstitialAd();
+  }
+
+  public void GetAdReward() {
+    rewardAd_script.GetReward();
+    SetAdWatchInfo();
+    Segment.instance.SegmentControll(Segment.SegmentEnum.adWatch);
+  }
+}
