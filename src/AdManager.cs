@@ -12,6 +12,14 @@ public class AdManager : MonoBehaviour {
   public Ad_RemoteConfigData ad_data;
   public string adCompany;
 
+  /// <summary>
+  /// Set by the store once a no-ads product is bought or restored.
+  /// </summary>
+  public static bool NoAdsHasBought {
+    get { return PlayerPrefsX.GetBool("NoAdsHasBought"); }
+    set { PlayerPrefsX.SetBool("NoAdsHasBought", value); }
+  }
+
   private class WatchAdClass {
       public System.DateTime date;
       public int count;

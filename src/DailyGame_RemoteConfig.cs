@@ -1,4 +1,3 @@
-using Assets.Scripts;
 using Newtonsoft.Json;
 using UnityEngine;
 

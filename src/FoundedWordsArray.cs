@@ -28,7 +28,7 @@ public class FoundedWordsArray : System.ICloneable, IList<string>
 	static string FoundedWords_keyName {
 		get {
 			string levelTypeText = "";
-			if (LevelHolder.levelType!= LevelHolder.LevelType.level) {
+			if (LevelHolder.levelType!= LevelType.normal) {
 				levelTypeText = "_" + LevelHolder.levelType.ToString();
 			}
 

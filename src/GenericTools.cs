@@ -31,6 +31,14 @@ public static class GenericTools
     }
 
     /// <summary>
+    /// Cuts the text to at most maxLength characters; shorter text is returned as it is.
+    /// </summary>
+    public static string Truncate(this string value, int maxLength)
+    {
+        return value.Length <= maxLength ? value : value.Substring(0, maxLength);
+    }
+
+    /// <summary>
     /// Fisher-Yates shuffle driven by one random byte per step, so Count must be at most 255.
     /// </summary>
     public static void Shuffle<T>(this IList<T> list)

@@ -1,7 +1,5 @@
-using DalbeBex.Links.Scriptable;
 using NaughtyAttributes;
 using UnityEngine;
-using ValtaNo.Camera;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 

@@ -9,7 +9,7 @@ using UnityEngine.UI;
 
 
 
-public class I2Helper
+public static class I2Helper
 {
 	public static string SavePrefTerm {
 		get {
@@ -34,7 +34,7 @@ public class I2Helper
 		}
 	}
 
-	public static string FromTerm(string term, bool ignoreArabicFix=false) {
+	public static string FromTerm(this string term, bool ignoreArabicFix=false) {
 		var localized = (LocalizedString)term;
 		localized.mRTL_IgnoreArabicFix = ignoreArabicFix;
 		return localized;

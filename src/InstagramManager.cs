@@ -96,7 +96,7 @@ public class InstagramManager : MonoBehaviour
         IsAvailable();
 
         ///screenshot
-        buttonManager_script.BlinkButtons();
+        buttonManager_script.BlinkButtons(false);
 
         StartCoroutine(SaveScreenshot());
     }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using LorlevanEngine.Moovia;
-using LorlevanEngine.Moovia.Ads.Banner;
 using NaughtyAttributes;
 using UnityEngine;
 

@@ -297,6 +297,13 @@ public class selectedPack_Class
     public int topHelp;
     public int bottomHelp;
     public string id;
+    public int duration;
+
+    public selectedPack_Class(string packName, int index, Vector3 coinPos, float price, float priceGlobal, string priceGlobalString, int coin, int shuffle, int duration, int topHelp, int bottomHelp, string id)
+        : this(packName, index, coinPos, price, priceGlobal, priceGlobalString, coin, shuffle, topHelp, bottomHelp, id)
+    {
+        this.duration = duration;
+    }
 
     public selectedPack_Class(string packName, int index, Vector3 coinPos, float price, float priceGlobal, string priceGlobalString, int coin, int shuffle, int topHelp, int bottomHelp, string id = " ")
     {

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using QuaberenToolsNamespace;
 using Newtonsoft.Json;
 using System.IO;
 using I2.Loc;
@@ -9,10 +8,8 @@ using System;
 using UnityEngine.UI;
 using RTLTMPro;
 using System.Linq;
-using UniRx;
 using ValtaNo;
 using ValtaNo.Tournament;
-using Sirenix.Utilities;
 /// <summary>
 /// Drives the stacked letter board: builds it a few frames after a board-create event, tracks a
 /// swipe as a straight run of cells, and on release sorts the word into duplicate, level word,

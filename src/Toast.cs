@@ -16,7 +16,8 @@ public class Toast : MonoBehaviour {
     rateSelectStars,
     shopTryAgain,
     adMaxReached,
-    dailyGameLock
+    dailyGameLock,
+    notEnoughEnergy
   }
 
   public ToastAnimation toastAnimation_script;
@@ -34,6 +35,7 @@ public class Toast : MonoBehaviour {
   public LocalizedString toast_shopTryAgain;
   public LocalizedString toast_adMaxReached;
   public LocalizedString toast_dailyGameLock;
+  public LocalizedString toast_notEnoughEnergy;
 
   public GameObject toastObject;
   public Animator toastAnimator;
@@ -109,6 +111,9 @@ public class Toast : MonoBehaviour {
         break;
       case ToastEnum.dailyGameLock:
         content = toast_dailyGameLock;
+        break;
+      case ToastEnum.notEnoughEnergy:
+        content = toast_notEnoughEnergy;
         break;
     }
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Subs.Common;
 using System.Linq;
 using System.Text.RegularExpressions;
 using I2.Loc;
@@ -48,7 +47,7 @@ public class TopBoardController : MonoBehaviour {
     static string keyName_topGuides {
         get{
             string t="";
-            if(LevelHolder.levelType!=LevelHolder.LevelType.normal){
+            if(LevelHolder.levelType!=LevelType.normal){
                 t= "_"+LevelHolder.levelType.ToString();
             }
 

@@ -75,6 +75,16 @@ public class TopPanelController : MonoBehaviour
         topBoardAnimator.SetInteger("state", 0);
     }
 
+    public void Pause()
+    {
+        topBoardAnimator.enabled = false;
+    }
+
+    public void Resume()
+    {
+        topBoardAnimator.enabled = true;
+    }
+
     IEnumerator LevelCompleted()
     {
         yield return new WaitForSeconds(3);

@@ -1,0 +1,8 @@
+public enum DailyGameEnum
+{
+    start,
+    reward,
+    notAvailable,
+    update,
+    done
+}

@@ -1,0 +1,49 @@
+using UnityEngine;
+
+/// <summary>
+/// Loads levels from the language sheet into the one shared Level, so whichever holder loads
+/// last (normal or daily) is what the board and top panel read.
+/// </summary>
+[CreateAssetMenu(fileName = "LevelHolder", menuName = "Levels/Level Holder")]
+public class LevelHolder : ScriptableObject
+{
+    /// <summary>
+    /// Type of the level loaded last; the level stores add it to their keys.
+    /// </summary>
+    public static LevelType levelType;
+
+    /// <summary>
+    /// Only this level number saves its progress: the last reached normal level, or the chosen
+    /// daily level.
+    /// </summary>
+    public static int levelNum_last;
+
+    public Level currentLevel => Level.Instance;
+
+    public AllLevels allLevels { get; } = new AllLevels();
+
+    public void SetCurrentLevel(int index, LevelType type)
+    {
+        levelType = type;
+        levelNum_last = type == LevelType.normal ? StartManager.levelNum_last : index;
+        currentLevel.LoadLevelData(index, type);
+    }
+
+    /// <summary>
+    /// Counts the levels of a type in the current language's sheet: terms 1, 2, ... up to the
+    /// first missing one.
+    /// </summary>
+    public class AllLevels
+    {
+        public int Count(LevelType type)
+        {
+            string path = LevelsSheetManager.getSheetData(type).levelsSheetPath;
+            int count = 0;
+            while (!string.IsNullOrEmpty(I2Helper.FromTerm(path + (count + 1), true)))
+            {
+                count++;
+            }
+            return count;
+        }
+    }
+}

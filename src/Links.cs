@@ -1,0 +1,8 @@
+namespace Deema
+{
+    public class Links
+    {
+        public string Url;
+        public string[] Clicktrackers;
+    }
+}

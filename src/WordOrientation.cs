@@ -1,0 +1,5 @@
+public enum WordOrientation
+{
+    Horizontal,
+    Vertical
+}
