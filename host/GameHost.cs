@@ -325,7 +325,7 @@ public partial class GameHost
                 Walk(x.GetChild(i));
         }
         Walk(t);
-        return string.Join(" | ", list);
+        return string.Join(" | ", list).Replace("\n", " ");
     }
 }
 

@@ -240,7 +240,7 @@ public partial class GameHost
         };
 
         var imageToast = Make<ImageToastManager>("ImageToast", t);
-        imageToast.toastObject = Obj("toast", imageToast, false);
+        imageToast.toastObject = Obj("congrats", imageToast, false);
         Add<RTLTextMeshPro>(imageToast.toastObject);
         Add<SetRandomToast>(imageToast.toastObject).congrats = Enumerable.Range(1, 3)
             .Select(i => new LocalizedString("UISheet/SetRandomToast_congrats" + i)).ToList();
@@ -302,6 +302,8 @@ public partial class GameHost
         msg.noButton_object = Obj("No", msg);
         Click(msg.noButton_object, msg, "Menu_close");
         Back(msg.noButton_object);
+        W(msg);
+        input.transform.SetAsLastSibling();
         return msg.gameObject;
     }
 
@@ -532,8 +534,8 @@ public partial class GameHost
 
     /// <summary>Engine, UI and text types: a field of one of these gets its own child object.</summary>
     static bool IsLeaf(Type t) =>
-        t == typeof(GameObject) || t.Namespace != null && (t.Namespace.StartsWith("UnityEngine") || t.Namespace == "TMPro"
-            || t.Namespace == "RTLTMPro" || t.Namespace == "I2.Loc");
+        t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t) && t.Namespace != null
+            && (t.Namespace.StartsWith("UnityEngine") || t.Namespace == "TMPro" || t.Namespace == "RTLTMPro" || t.Namespace == "I2.Loc");
 
     static IEnumerable<FieldInfo> Fields(Type t)
     {
