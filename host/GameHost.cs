@@ -22,7 +22,7 @@ public partial class GameHost
     public float Settle = 2.5f;
 
     public const string Usage = "commands: show | click [Object/]Component.Method [arg] | swipe <row> <col> <right|left|up|down> <letters>"
-        + " | key <KeyCode> | wait <seconds> | push key=value ... | quit";
+        + " | key <KeyCode> | type [text] | wait <seconds> | push key=value ... | quit";
 
     readonly Dictionary<string, long> logsRead = new Dictionary<string, long>();
     int soundsRead, errorsRead;
@@ -47,12 +47,14 @@ public partial class GameHost
     static List<(FieldInfo field, object value)> statics;
 
     /// <summary>
-    /// A launch starts with the game's static fields as a fresh process has them: their first
-    /// values, collections new and empty.
+    /// A launch starts with the game's and the Firebase SDK's static fields as a fresh process has
+    /// them: their first values, collections new and empty.
     /// </summary>
     static void ResetStatics()
     {
-        statics ??= typeof(GameManager).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters)
+        statics ??= typeof(GameManager).Assembly.GetTypes()
+            .Concat(typeof(FirebaseMessaging).Assembly.GetTypes().Where(t => t.Namespace?.StartsWith("Firebase") == true))
+            .Where(t => !t.ContainsGenericParameters)
             .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
             .Where(f => !f.IsLiteral && !f.IsInitOnly).Select(f => (f, f.GetValue(null))).ToList();
         foreach (var (f, v) in statics)
@@ -92,6 +94,11 @@ public partial class GameHost
                     break;
                 case "key":
                     Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true));
+                    break;
+                case "type":
+                    // Typed into the input field on screen.
+                    Engine.Objects.Select(g => g.GetComponent<InputField>())
+                        .Single(f => f != null && f.gameObject.activeInHierarchy).text = string.Join(" ", w.Skip(1));
                     break;
                 case "push":
                     FirebaseMessaging.Deliver(w.Skip(1).Select(p => p.Split('=', 2)).ToDictionary(p => p[0], p => p.Length > 1 ? p[1] : ""));
@@ -217,8 +224,22 @@ public partial class GameHost
             s.Append("daily: " + Texts(daily.transform) + "\n");
         if (game.activeInHierarchy)
             GameScreen(s, bm.ReturnMenuEnum());
-        foreach (var menu in bm.menuList.Select(m => m.menu_object).Where(o => o != null && o != game && o.activeInHierarchy).Distinct())
+        var bg = Get<BackgroundManager>();
+        var bgMenu = bg.backgroundPack_list[0].transform.parent.gameObject;
+        foreach (var menu in bm.menuList.Select(m => m.menu_object).Where(o => o != null && o != game && o != bgMenu && o.activeInHierarchy).Distinct())
             s.Append(menu.name + ": " + Texts(menu.transform) + "\n");
+        if (bgMenu.activeInHierarchy)
+        {
+            // The packs top to bottom, a locked background with its lock text; then what is shown.
+            s.Append("Background: " + string.Join(" / ", bg.backgroundPack_list.Select(p => string.Join(" | ", p.singBackground_list
+                .Where(b => b.gameObject.activeSelf).Select(b => b.nameText.text + (b.isOpen ? "" : " (" + b.lockText.text + ")"))))
+                .Where(p => p != "")) + "\n");
+            var tint = bm.buttonList.Find(b => b.buttonConditions == buttonEnum.back).buttonController_script;
+            var back = tint.otherBasicImage ?? tint.transform.parent.GetComponent<Image>();
+            s.Append("shown: " + string.Join(" ", Enumerable.Range(0, bg.background_parent.childCount).Select(i => bg.background_parent.GetChild(i))
+                .Select(c => c.name + (c.GetComponent<CanvasGroup>().alpha < 1 ? " (fading)" : ""))) + " | buttons #"
+                + ColorUtility.ToHtmlStringRGB(back.color) + " text #" + ColorUtility.ToHtmlStringRGB(bg.uiColor.textColor) + "\n");
+        }
         var toast = Get<Toast>();
         if (toast.toastObject.activeInHierarchy)
             s.Append("toast: " + toast.contentText.text + "\n");
@@ -249,6 +270,9 @@ public partial class GameHost
     {
         var help = Get<HelpButtonManager>();
         int i = e - buttonEnum.shuffle;
+        var pot = Get<WordsPotMenu>().circleBar_image;
+        if (e == buttonEnum.bonusWord && pot.gameObject.activeInHierarchy)
+            return e + "(" + Math.Round(pot.fillAmount * 100) + "%)";
         if (i < 0 || i > 2)
             return e.ToString();
         return e + (help.countText[i].transform.parent.gameObject.activeSelf ? "(" + help.countText[i].text + ")" : "($" + help.coinText[i].text + ")");
@@ -285,10 +309,17 @@ public partial class GameHost
             for (int r = rows; r >= 0; r--)
                 s.Append(string.Format("  {0,3}   ", rows - r) + string.Join(" ", Enumerable.Range(0, cols + 1)
                     .Select(c => cells.FirstOrDefault(x => x.row == r && x.col == c)?.letter ?? '.')) + "\n");
+            var guided = cells.Where(c => c.StackGuide).Select(c => c.letter + "(" + (rows - c.row) + "," + c.col + ")").ToList();
+            if (guided.Count > 0)
+                s.Append("highlighted: " + string.Join(" ", guided) + "\n");
         }
         var selected = Get<SelectedWordController>();
         if (selected.selectedWordObject.activeInHierarchy)
             s.Append("selected: " + selected.selectedWordText.text + "\n");
+        var congrat = Get<Congrat>();
+        if (congrat.gameObject.activeInHierarchy)
+            s.Append("congrat: " + string.Join(" ", congrat.congratTexts.Where(c => c.transform.parent.gameObject.activeSelf)
+                .OrderBy(c => c.transform.position.x).Select(c => c.text + "@" + c.transform.position.x)) + "\n");
         foreach (var popup in new Component[] { Get<AfterGame>(), Get<WordsPotMenu>().wordPotMenu_object.transform, Get<ImageToastManager>().toastObject.transform })
             if (popup.gameObject.activeInHierarchy)
                 s.Append(popup.name + ": " + Texts(popup.transform) + "\n");
@@ -301,7 +332,7 @@ public partial class GameHost
             return sentence.sentenceText.text.Trim();
         var word = part.GetComponent<TopWordController>();
         return string.Concat(Enumerable.Range(0, part.childCount).Select(i => part.GetChild(i).GetComponent<TopWordLetterController>())
-            .Where(word.letters.Contains).Select(l => word.wordObject.activeSelf || l.letterImageObject.activeSelf ? l.letterText.text : "_"));
+            .Where(l => l != null && l.gameObject.activeSelf).Select(l => word.wordObject.activeSelf || l.letterImageObject.activeSelf ? l.letterText.text : "_"));
     }
 
     /// <summary>The texts shown under an object, in order.</summary>

@@ -229,9 +229,13 @@ public partial class GameHost
             selected.selectedWordAnimator.AddEvent("state" + i, 0.6f, selected.AnimationEnd);
 
         var pot = Make<WordsPotMenu>("WordsPot", t);
-        Add<FillAmountManager>(pot.gameObject).enabled = false;
+        var fill = Add<FillAmountManager>(pot.gameObject);
+        fill.enabled = false;
+        fill.barImage = pot.circleBar_image = Make<Image>("circleBar", pot.transform);
         pot.wordPotMenu_object = Obj("WordsPotMenu", pot, false);
         pot.listParent = Obj("list", pot.wordPotMenu_object.transform).transform;
+        pot.coin_text = Make<RTLTextMeshPro>("coin", pot.wordPotMenu_object.transform);
+        pot.progressBar_image = Make<Image>("progressBar", pot.wordPotMenu_object.transform);
         pot.wordPref = Label("word", prefabs, null).gameObject;
         pot.wordsPotInfo = new List<WordsPotMenu.WordsPotClass>
         {
@@ -247,11 +251,14 @@ public partial class GameHost
         Add<GamePlayToastBackgroundManager>(imageToast.toastObject);
         W(imageToast);
         imageToast.animator.AddEvent("showToast", 0, () => imageToast.toastObject.SetActive(true));
-        imageToast.animator.AddEvent("showToast", 1.5f, () => imageToast.toastObject.SetActive(false));
+        imageToast.animator.AddEvent("showToast", 3f, () => imageToast.toastObject.SetActive(false));
 
         var after = Make<AfterGame>("AfterGame", t, false);
         after.giftProgressBar_script = Make<ProgressBar>("Gift", after.transform);
-        Make<Congrat>("Congrat", after.transform);
+        var congrat = W(Make<Congrat>("Congrat", after.transform));
+        // The letter slots stand in a row, 90 apart, as the scene lays them.
+        for (int i = 0; i < congrat.congratTexts.Length; i++)
+            congrat.congratTexts[i].transform.parent.localPosition = new Vector3(i * 90, 600, 0);
         var next = Obj("Next", after);
         after.buttonText = Make<RTLTextMeshPro>("text", next.transform);
         Click(next, Get<GameManager>(), "Button_NextLevel");
@@ -370,6 +377,8 @@ public partial class GameHost
                 break;
             case buttonEnum.gameName:
                 var title = Add<GameNamePack>(button);
+                // The cells are laid right to left by the code itself: the term is set to skip the RTL fix.
+                title.gameName_string = new LocalizedString("UISheet/GameNamePack_gameName_string") { mRTL_IgnoreArabicFix = true };
                 title.allGameNameCells = Enumerable.Range(0, 16).Select(i =>
                 {
                     var c = Make<GameNameCell>("cell" + i, button.transform);

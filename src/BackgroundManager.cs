@@ -50,8 +50,7 @@ public class BackgroundManager : MonoBehaviour
             backgroundPack_list[i].StartData(this);
         }
 
-        int savedIndex = backgrounds.FindIndex(x => x.Name == savedBackground);
-        Background_Set(savedIndex >= 0 && isOpen(backgrounds[savedIndex]) ? savedIndex : 0, false);
+        Background_SetSaved();
 
         backgroundList_data.backgroundRemote_data.dataAfterFetch(OnBackgroundRemote);
     }
@@ -77,6 +76,20 @@ public class BackgroundManager : MonoBehaviour
     {
         backgroundList_data.ChangeOrder();
         filledLevel = -1;
+        Background_SetSaved();
+    }
+
+    /// <summary>
+    /// The saved background where it is open, else the first; the remote order may open it.
+    /// </summary>
+    private void Background_SetSaved()
+    {
+        int savedIndex = backgrounds.FindIndex(x => x.Name == savedBackground);
+        int index = savedIndex >= 0 && isOpen(backgrounds[savedIndex]) ? savedIndex : 0;
+        if (backgrounds[index].Name != currentBackground_name)
+        {
+            Background_Set(index, currentBackground_object != null);
+        }
     }
 
     private bool isOpen(BackgroundClass background) =>

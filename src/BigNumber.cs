@@ -221,7 +221,7 @@ public class BigNumber
         value = value.ToUpper();
         
 
-        Regex regexAlpha = new Regex(@"[A-Z]");
+        Regex regexAlpha = new Regex(@"[A-Z]+");
         var match = regexAlpha.Match(value);
         if (match.Success)
         {
@@ -232,11 +232,10 @@ public class BigNumber
             Regex regexNumber = new Regex("\\d+");
             MatchCollection numberMatches = regexNumber.Matches(value);
 
-            // Only the first letter match is removed. A multi-letter suffix such as "AA" leaves
-            // letters behind, and the recursive cast matches them again.
+            // The whole suffix, such as "AA", is removed, and the recursive cast reads the digits.
             value = value.Replace(match.Value, "").Replace(".","");
             // Pads with three zeros per suffix step after the first digit run. For example, "1.5K"
-            // becomes "15" and then "15000", because padding counts only the 1 before the dot.
+            // becomes "15" and then "1500", because padding counts only the 1 before the dot.
             value = value.PadRight(numberMatches[0].Value.Length + (int)alphabetIndex * 3, '0');
 
             return (BigNumber)value;
@@ -356,10 +355,9 @@ public class BigNumber
     {
         right.updateFromInspector();
         left.updateFromInspector();
-        BigNumber ret = (BigNumber)(left.dc - right.dc);
-        // This assignment replaces the integer part produced from the fraction difference. A
-        // negative dc is left as it is.
-        ret.bigInteger =  left.bigInteger - right.bigInteger;
+        // A negative fraction difference borrows one from the integer part, so dc stays in [0,1).
+        BigNumber ret = (BigNumber)(left.dc - right.dc + 1);
+        ret.bigInteger = ret.bigInteger - 1 + (left.bigInteger - right.bigInteger);
         return ret;
     }
 

@@ -1,10 +1,11 @@
 using System.Collections;
 using UnityEngine;
+using ValtaNo.Tournament;
 
 /// <summary>
 /// Counts the launches and runs the start-up checks: help prices, the Instagram sticker, then at
-/// most one pop-up (a push reward, an invite reward or the first-time invite code, else a special
-/// package).
+/// most one pop-up (a push reward, an invite reward or the first-time invite code, else a finished
+/// tournament's reward, else a special package).
 /// </summary>
 public class MainMenu : MonoBehaviour
 {
@@ -15,13 +16,12 @@ public class MainMenu : MonoBehaviour
     public InstagramManager instagramManager_script;
     public SpecialPackageMenu specialPackageMenu_script;
     public MsgMenu msgMenu_script;
+    public TournamentRewardDialogManager tournamentRewardDialog_script;
 
     /// <summary>
     /// The special package waits this long at most for the store to be fetched.
     /// </summary>
     public float storeWait_duration = 10;
-
-    private bool isStartChecked = false;
 
     private void Start()
     {
@@ -29,9 +29,18 @@ public class MainMenu : MonoBehaviour
         PlayerPrefs.SetInt("appOpen_counter", appOpen_counter);
 
         helpButtonManager_script.FirstTimeCheck();
-        instagramManager_script.FirstTimeCheck(this);
+        instagramManager_script.helpButton_data.dataAfterFetch(StickerCheck);
 
         StartCoroutine(StartMenus_check());
+    }
+
+    /// <summary>
+    /// The sticker's URL is read once, when the first remote values are applied (within 0.2s).
+    /// </summary>
+    private void StickerCheck(HelpButton_Remote data)
+    {
+        instagramManager_script.helpButton_data.removeFromFetch(StickerCheck);
+        instagramManager_script.FirstTimeCheck(this);
     }
 
     /// <summary>
@@ -39,7 +48,7 @@ public class MainMenu : MonoBehaviour
     /// </summary>
     private void Update()
     {
-        if (isStartChecked && MsgMenu.pushReward != null && isMainMenu() && PushReward_check())
+        if (isMainMenu() && PushReward_check())
         {
             buttonManager_script.SetNextMenu(ButtonManager.MenuEnum.pushReward);
         }
@@ -50,7 +59,6 @@ public class MainMenu : MonoBehaviour
         if (PushReward_check() || msgMenu_script.Msg_CheckInviteReward() || msgMenu_script.Msg_CheckFirstComeToApp())
         {
             buttonManager_script.SetNextMenu(ButtonManager.MenuEnum.pushReward);
-            isStartChecked = true;
             yield break;
         }
 
@@ -61,23 +69,30 @@ public class MainMenu : MonoBehaviour
             yield return null;
         }
 
-        if (isMainMenu() && specialPackageMenu_script.FirstTimeCheck())
+        if (isMainMenu() && tournamentRewardDialog_script.CanShow())
+        {
+            tournamentRewardDialog_script.tournamentDataSource.ResultShown = true;
+            buttonManager_script.SetNextMenu(ButtonManager.MenuEnum.tournamentReward);
+        }
+        else if (isMainMenu() && specialPackageMenu_script.FirstTimeCheck())
         {
             buttonManager_script.SetNextMenu(ButtonManager.MenuEnum.specialPackage);
         }
-        isStartChecked = true;
     }
 
     /// <summary>
-    /// The pending reward is cleared once its pop-up is set, so it shows once.
+    /// The pending reward is cleared once checked, so it shows once (and one that fails, never).
     /// </summary>
     private bool PushReward_check()
     {
-        if (!msgMenu_script.Msg_CheckAvailablePushReward())
-            return false;
-
-        MsgMenu.pushReward = null;
-        return true;
+        try
+        {
+            return msgMenu_script.Msg_CheckAvailablePushReward();
+        }
+        finally
+        {
+            MsgMenu.pushReward = null;
+        }
     }
 
     private bool isMainMenu() =>

@@ -33,7 +33,8 @@ public class PooledMonobehaviour : MonoBehaviour
         {
             copy = available[available.Count - 1];
             available.RemoveAt(available.Count - 1);
-            // Destroyed copies and ones switched on again elsewhere are passed over.
+            // Destroyed copies and ones still on (switched on again, or off only through a parent
+            // still in use) are passed over; they come back when released or their holder is reused.
             if (copy != null && copy.gameObject.activeSelf)
                 copy = null;
         }
@@ -46,6 +47,16 @@ public class PooledMonobehaviour : MonoBehaviour
         }
         else
         {
+            // Copies left on under it from its last use go back to their pools, switched off, so
+            // they do not show again with it.
+            foreach (PooledMonobehaviour child in copy.GetComponentsInChildren<PooledMonobehaviour>(true))
+            {
+                if (child == copy || child.prefab == null)
+                    continue;
+                child.gameObject.SetActive(false);
+                if (!child.prefab.available.Contains(child))
+                    child.prefab.available.Add(child);
+            }
             copy.transform.SetParent(parent, false);
         }
 

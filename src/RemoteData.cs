@@ -107,13 +107,12 @@ public class RemoteData : MonoBehaviour
                 for (int i = 1; i < 8; i++)
                 {
                     string str = "name" + i.ToString();
-                    // Shop values are written into freeCoins, not into the shop dictionary.
-                    freeCoins[str] = dicTemp2[str].ToString();
+                    shop[str] = dicTemp2[str].ToString();
                     str = "cost" + i.ToString();
-                    freeCoins[str] = dicTemp2[str].ToString();
+                    shop[str] = dicTemp2[str].ToString();
                     str = "count" + i.ToString();
-                    freeCoins[str] = dicTemp2[str].ToString();
-                    Debug.Log(str + "   " + freeCoins[str]);
+                    shop[str] = dicTemp2[str].ToString();
+                    Debug.Log(str + "   " + shop[str]);
                 }
 
                 break;

@@ -35,6 +35,8 @@ public class SetRandomToast : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        resetArray();
+        // OnEnable has already shuffled and shown the first one.
+        if (nums.Count == 0)
+            resetArray();
     }
 }

@@ -83,7 +83,7 @@ public class SpecialPackageMenu : MonoBehaviour
             {
                 Debug.LogError("show special Package");
                 SetStartData();
-                if (SpecialPackage_BuyArchive(showPackage_info.label))
+                if (SpecialPackage_BuyArchive(showPackage_info.id))
                     return false;
 
                 bool _isActive = SpecialPackage_Activation();

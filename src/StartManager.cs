@@ -8,6 +8,7 @@ public class StartManager : MonoBehaviour
 {
     public ButtonManager buttonManager_script;
     public LevelHolder levelHolder;
+    public GameEvent gotoNextLevelEvent;
 
     /// <summary>
     /// True when the last LevelNumCurrent change moved past the last reached level.
@@ -59,9 +60,11 @@ public class StartManager : MonoBehaviour
 
     /// <summary>
     /// Starts the current level over: its saved board, hints and found words are dropped first.
+    /// On the open game screen the level starts again as a next level does.
     /// </summary>
     public void RestartLevel()
     {
+        bool inGame = buttonManager_script.ReturnMenuEnum() == ButtonManager.MenuEnum.game;
         LevelHolder.levelType = LevelType.normal;
         TopBoardController.ClearPrefs();
         FoundedWordsArray.ClearPrefs();
@@ -69,5 +72,7 @@ public class StartManager : MonoBehaviour
 
         SetLevel();
         buttonManager_script.SetNextMenu(ButtonManager.MenuEnum.gameStart);
+        if (inGame)
+            gotoNextLevelEvent.Raise();
     }
 }

@@ -87,6 +87,8 @@ namespace Firebase.RemoteConfig
         static readonly Dictionary<string, string> defaults = new Dictionary<string, string>();
         static Dictionary<string, string> active = new Dictionary<string, string>();
         static Dictionary<string, string> fetched;
+        // Activated values belong to one install (data folder); a new one starts with none.
+        static string activeFor;
 
         /// <summary>A string as itself, anything else as its JSON text.</summary>
         static string Text(object value)
@@ -129,13 +131,15 @@ namespace Firebase.RemoteConfig
             if (fetched == null)
                 return false;
             active = fetched;
+            activeFor = UnityEngine.Application.persistentDataPath;
             fetched = null;
             return true;
         }
 
         public static ConfigValue GetValue(string key)
         {
-            if (!active.TryGetValue(key, out string value) && !defaults.TryGetValue(key, out value))
+            string value = null;
+            if ((activeFor != UnityEngine.Application.persistentDataPath || !active.TryGetValue(key, out value)) && !defaults.TryGetValue(key, out value))
                 value = "";
             return new ConfigValue { StringValue = value };
         }

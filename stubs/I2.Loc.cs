@@ -156,7 +156,8 @@ namespace I2.Loc
 
         /// <summary>
         /// In a right-to-left language a text holding right-to-left letters is reversed for display;
-        /// runs of digits and Latin letters keep their order. Other texts are left as they are.
+        /// runs of digits and Latin letters keep their order, brackets are mirrored. Other texts are
+        /// left as they are.
         /// </summary>
         public static string FixRTL_IfNeeded(string text, int maxCharacters = 0, bool ignoreNumber = false)
         {
@@ -173,7 +174,7 @@ namespace I2.Loc
                     result.Append(text, start, end - start);
                 }
                 else
-                    result.Append(text[start]);
+                    result.Append(text[start] == '(' ? ')' : text[start] == ')' ? '(' : text[start]);
                 end = start;
             }
             return result.ToString();

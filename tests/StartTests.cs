@@ -12,7 +12,7 @@ public class StartTests : GameTest
         host.Do("click MsgMenu.Actication_controller");
         screen = host.Do("click start/BasicButtons.Button_goNextMenu");
         Assert.Contains("== game ==", screen);
-        Assert.Contains("level:  1 | Colors", screen);
+        Assert.Contains("level: Level 1 | Colors", screen);
         // Every slot is still hidden.
         var slots = screen.Split('\n').Where(l => l.StartsWith("slots: ")).ToList();
         Assert.NotEmpty(slots);

@@ -1,0 +1,159 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class DailyTests : GameTest
+{
+    /// <summary>Starts the game with the server's daily settings and closes the first popup: the main menu.</summary>
+    string LaunchMain(string dailyGame)
+    {
+        var file = Path.Combine(dataDir, "remote.json");
+        Directory.CreateDirectory(dataDir);
+        File.WriteAllText(file, "{\"dailyGame\": " + dailyGame + "}");
+        Environment.SetEnvironmentVariable("REMOTE_CONFIG", file);
+        Launch();
+        return host.Do("click MsgMenu.Actication_controller");
+    }
+
+    /// <summary>The main menu left for the settings and opened again: the daily button is enabled anew.</summary>
+    string ReopenMain()
+    {
+        host.Do("click setting/BasicButtons.Button_goNextMenu");
+        return host.Do("click back/ButtonManager.BackMenu");
+    }
+
+    /// <summary>A round finished a while ago: the main menu opened again shows the cooldown.</summary>
+    string FinishedRoundAgo(TimeSpan ago)
+    {
+        PlayerPrefs.SetInt("stage_current", 2);
+        PlayerPrefs.SetString("lastDailyGame", (DateTime.Now - ago).ToString());
+        return ReopenMain();
+    }
+
+    /// <summary>Swipes one of the words that lies along a straight run of tiles; returns the word and the screen.</summary>
+    (string word, string screen) SwipeOne(System.Collections.Generic.IEnumerable<string> words)
+    {
+        var cells = host.BoardCells();
+        int top = cells.Max(c => c.row);
+        var (word, swipe) = (from w in words
+                             from s in cells.Where(c => c.letter == w[0])
+                             from d in new[] { ("right", 0, 1), ("up", 1, 0) }
+                             where Enumerable.Range(0, w.Length).All(k => cells.Any(c => c.row == s.row + d.Item2 * k && c.col == s.col + d.Item3 * k && c.letter == w[k]))
+                             select (w, $"swipe {top - s.row} {s.col} {d.Item1} {w}")).First();
+        var screen = host.Do(swipe);
+        Assert.Contains("swiped: " + word + " (correct)", screen);
+        return (word, screen);
+    }
+
+    /// <summary>Swipes every word of the shown level; returns the last screen.</summary>
+    string Solve()
+    {
+        var todo = Level.Instance.stackWords.ToList();
+        string screen = null;
+        while (todo.Count > 0)
+        {
+            var (word, last) = SwipeOne(todo);
+            todo.Remove(word);
+            screen = last;
+        }
+        return screen;
+    }
+
+    static string[] Slots(string screen) => screen.Split('\n').Where(l => l.StartsWith("slots: ")).ToArray();
+
+    [Fact]
+    public void DailyRoundPlaysApartFromTheLevelAndEndsOnTheReward()
+    {
+        LaunchMain("{\"lockLevel\": 1}");
+        host.Settle = 1.6f;
+        host.Do("click start/BasicButtons.Button_goNextMenu");
+        var level = SwipeOne(Level.Instance.stackWords).screen;
+        var screen = host.Do("click back/ButtonManager.BackMenu");
+        Assert.Contains("daily: Daily puzzle", screen);
+
+        // The first round is the picture kind (the saved alternation flips on each new round), its number hidden.
+        screen = host.Do("click DailyGameBtn.Button_StartDaily");
+        Assert.Contains("level:  | In the picture", screen);
+        Assert.Contains("picture: 0", screen);
+        Assert.All(screen.Split('\n').Where(l => l.StartsWith("slots: ")), l => Assert.Matches("^slots: [_ ]+$", l));
+        Assert.Contains("analytics: Firebase: DailyGame_Start", screen);
+
+        screen = Solve();
+        Assert.Contains("== gameEnd ==", screen);
+        Assert.Contains("AfterGame: G | R | E | A | T | Daily reward", screen);
+        Assert.Equal(1, StartManager.levelNum_current);
+
+        screen = host.Do("click GameManager.Button_NextLevel");
+        Assert.Contains("== luckyWheel ==", screen);
+        Assert.Equal(1, PlayerPrefs.GetInt("stage_current"));
+        screen = host.Do("click back/ButtonManager.BackMenu");
+        Assert.Contains("daily: Daily reward", screen);
+        Assert.Contains("== luckyWheel ==", host.Do("click DailyGameBtn.Button_StartDaily"));
+
+        // The normal level is where it was, with its found word.
+        host.Do("click back/ButtonManager.BackMenu");
+        screen = host.Do("click start/BasicButtons.Button_goNextMenu");
+        Assert.Contains("level: Level 1 | Colors", screen);
+        Assert.Equal(Slots(level), Slots(screen));
+    }
+
+    [Fact]
+    public void CooldownOffersTheUnlockAndCoinsStartANewRoundAtOnce()
+    {
+        LaunchMain("{\"lockLevel\": 1}");
+        var screen = FinishedRoundAgo(TimeSpan.FromHours(1));
+        Assert.Matches(@"daily: 50 \| 22:59:\d\d\n", screen);
+
+        screen = host.Do("click DailyGameBtn.Button_StartDaily");
+        Assert.Contains("== dailyUnlockWithCoin ==  coins 250", screen);
+        Assert.Contains("DailyUnlock: Unlock now for 50 coins", screen);
+
+        screen = host.Do("click DailyUnlockWithCoinDialogManager.YesBtn");
+        // The kind alternates: the launch began a picture round, this one is plain, its counter moved to level 2.
+        Assert.Contains("== game ==  coins 200", screen);
+        Assert.Contains("level:  | Sports", screen);
+        Assert.Contains("analytics: Firebase: DailyGame_StartWithCoin", screen);
+        Assert.Equal(0, PlayerPrefs.GetInt("stage_current"));
+    }
+
+    [Fact]
+    public void CooldownWithoutEnoughCoinsShowsOnlyTheCountdown()
+    {
+        LaunchMain("{\"lockLevel\": 1, \"dailyUnlockWithCoin\": 300}");
+        var screen = FinishedRoundAgo(TimeSpan.FromHours(23));
+        Assert.Matches(@"daily: 00:59:\d\d\n", screen);
+
+        screen = host.Do("click DailyGameBtn.Button_StartDaily");
+        Assert.Contains("== main ==  coins 250", screen);
+        Assert.DoesNotContain("analytics:", screen);
+    }
+
+    [Fact]
+    public void NewerRemoteVersionMakesTheButtonOpenTheUpdateUrl()
+    {
+        var screen = LaunchMain("{\"lockLevel\": 1, \"version\": 2}");
+        Assert.Contains("daily: Update the game", screen);
+        screen = host.Do("click DailyGameBtn.Button_StartDaily");
+        Assert.Contains("urls: https://example.com/update", screen);
+        Assert.Contains("== main ==", screen);
+    }
+
+    [Fact]
+    public void BelowLockLevelOnlyTheToastAndBelowShowLevelNoButton()
+    {
+        // The server's settings arrive after the main menu's button came up.
+        var screen = LaunchMain("{\"showLevel\": 2, \"version\": 2}");
+        Assert.Contains("daily: Update the game", screen);
+        screen = host.Do("click DailyGameBtn.Button_StartDaily");
+        Assert.Contains("toast: Daily puzzle opens at level 2", screen);
+        Assert.Contains("== main ==", screen);
+        Assert.DoesNotContain("urls:", screen);
+
+        screen = ReopenMain();
+        Assert.Contains("== main ==", screen);
+        Assert.DoesNotContain("startDaily", screen);
+        Assert.DoesNotContain("daily:", screen);
+    }
+}

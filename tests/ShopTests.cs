@@ -1,0 +1,151 @@
+using System;
+using System.IO;
+using Billing;
+using Xunit;
+
+public class ShopTests : GameTest
+{
+    GameHost OpenShop()
+    {
+        Launch();
+        host.Do("click MsgMenu.Actication_controller");
+        return host;
+    }
+
+    int[] Helps()
+    {
+        var help = host.Get<HelpButtonManager>();
+        return new[] { help.helpShuffle_count, help.helpTop_count, help.helpBottom_count };
+    }
+
+    void RemoteConfig(string json)
+    {
+        string file = Path.Combine(Directory.CreateDirectory(dataDir).FullName, "remote.json");
+        File.WriteAllText(file, json);
+        Environment.SetEnvironmentVariable("REMOTE_CONFIG", file);
+    }
+
+    [Fact]
+    public void ShopListsPacksAndAnUnpaidPurchaseGrantsNothing()
+    {
+        OpenShop();
+        var helps = Helps();
+        var screen = host.Do("click coin/BasicButtons.Button_goNextMenu");
+        Assert.Contains("Shop: $ 19000 | Small pack | 200 | $ 49000 | Medium pack | 700 | $ 99000 | Big pack | 1500 | 3 | 3 | 3", screen);
+        Assert.DoesNotContain("Starter pack", screen);
+        Assert.False(host.Get<RestorePurchasesBtnManager>().gameObject.activeSelf);
+
+        screen = host.Do("click 2/ShopBtn.Button_ShopPack");
+        Assert.Contains("== shop ==  coins 250", screen);
+        Assert.Contains("toast: Purchase cancelled", screen);
+        Assert.Equal(helps, Helps());
+        Assert.DoesNotContain("Shop:Buy", Log("analytics.log"));
+    }
+
+    [Fact]
+    public void PaidPackGrantsCoinsAndHelpsOnceAndIsLogged()
+    {
+        OpenShop();
+        var helps = Helps();
+        host.Do("click coin/BasicButtons.Button_goNextMenu");
+        Store.TestPayNextPurchase();
+        var screen = host.Do("click 2/ShopBtn.Button_ShopPack");
+        Assert.Contains("== shop ==  coins 1750", screen);
+        Assert.Contains("toast: Purchase done", screen);
+        Assert.Equal(new[] { helps[0] + 3, helps[1] + 3, helps[2] + 3 }, Helps());
+        Assert.Contains("analytics: GameAnalytics: design Shop:Buy:coin_pack_big", screen);
+        Assert.Contains("ecommerce_purchase value=99", screen);
+
+        // The pack is consumed: opening the shop again hands nothing on twice.
+        host.Do("click back/ButtonManager.BackMenu");
+        Assert.Contains("coins 1750", host.Do("click coin/BasicButtons.Button_goNextMenu"));
+    }
+
+    [Fact]
+    public void GlobalStoreShowsAndLogsGlobalPrices()
+    {
+        OpenShop();
+        host.Get<ShopManager>().store_data.isNativeShow = false;
+        var screen = host.Do("click coin/BasicButtons.Button_goNextMenu");
+        Assert.Contains("Small pack | $0.99 | 200", screen);
+        Assert.DoesNotContain("19000", screen);
+
+        Store.TestPayNextPurchase();
+        screen = host.Do("click 0/ShopBtn.Button_ShopPack");
+        Assert.Contains("AppMetrica: 0.99 $", screen);
+        Assert.DoesNotContain("ecommerce_purchase", screen);
+    }
+
+    [Fact]
+    public void EarlyPackOpensAtSecondLaunchAndOnceBoughtLeavesTheShop()
+    {
+        OpenShop();
+        var screen = Launch().Do("show");
+        Assert.Contains("== specialPackage ==", screen);
+        Assert.Matches(@"SpecialPackage: \$ 29000 \| Starter pack \| 500 \| 2 \| 2 \| 2 \| Ends in :  1 d 23 h 59 m \d+ s", screen);
+
+        Store.TestPayNextPurchase();
+        screen = host.Do("click SpecialPackageBtn.Button_ShopPack");
+        Assert.Contains("== main ==  coins 750", screen);
+        Assert.Contains("Shop:Buy:early_pack", screen);
+        Assert.DoesNotContain("Starter pack", host.Do("click coin/BasicButtons.Button_goNextMenu"));
+
+        // Third launch: the early pack is over, so the special pack opens once.
+        Assert.Contains("SpecialPackage: $ 59000 | Special pack", Launch().Do("show"));
+        Assert.Contains("== main ==", Launch().Do("show"));
+    }
+
+    [Fact]
+    public void BoughtSpecialPackIsNotOfferedEvenWhenShownEachLaunch()
+    {
+        OpenShop();
+        Launch();
+        Store.TestPayNextPurchase();
+        host.Do("click SpecialPackageBtn.Button_ShopPack");
+        Launch();
+        Store.TestPayNextPurchase();
+        Assert.Contains("Shop:Buy:special_pack", host.Do("click SpecialPackageBtn.Button_ShopPack"));
+
+        // Offered each launch, the special pack is looked up as bought: no pop-up, no error.
+        var data = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources/RemoteConfig/SpecialPackage_RemoteConfigData.json"));
+        RemoteConfig(data.Replace("\"remote_key\": \"specialPackage\", \"remoteObject\"", "\"specialPackage\"")
+            .Replace("\"activeSpecialPack_EachAppOpen\": false", "\"activeSpecialPack_EachAppOpen\": true"));
+        var screen = Launch().Do("show");
+        Assert.Contains("== main ==", screen);
+        Assert.DoesNotContain("error", screen);
+    }
+
+    [Fact]
+    public void VideoAfterShopGrantsItsCoins()
+    {
+        OpenShop();
+        host.Do("click coin/BasicButtons.Button_goNextMenu");
+        var screen = host.Do("click back/ButtonManager.BackMenu");
+        Assert.Contains("AfterShop: Watch a video for free coins | +20", screen);
+
+        screen = host.Do("click AfterShop.Button_ShowAd");
+        Assert.Contains("== afterShop ==  coins 270", screen);
+        Assert.Contains("analytics: Firebase: AdWatch_afterShop", screen);
+        Assert.Contains("segment_adWatch count=1", screen);
+    }
+
+    [Fact]
+    public void VideosPastTheDailyLimitGrantNothing()
+    {
+        RemoteConfig("{\"ad\": {\"rewardCoin\": 30, \"adPerDay\": 2}}");
+        OpenShop();
+        host.Do("click coin/BasicButtons.Button_goNextMenu");
+        host.Do("click back/ButtonManager.BackMenu");
+        host.Do("click AfterShop.Button_ShowAd");
+        Assert.Contains("coins 310", host.Do("click AfterShop.Button_ShowAd"));
+
+        // The count is kept: a new launch the same day is still at the limit.
+        OpenShop();
+        host.Do("click coin/BasicButtons.Button_goNextMenu");
+        host.Do("click back/ButtonManager.BackMenu");
+        var screen = host.Do("click AfterShop.Button_ShowAd");
+        Assert.Contains("coins 310", screen);
+        Assert.Contains("toast: No more videos today", screen);
+        Assert.DoesNotContain("AdWatch", screen);
+    }
+}
