@@ -97,6 +97,9 @@ public class Toast : MonoBehaviour {
       case ToastEnum.shopCancel:
         content = toast_shopCancel;
         break;
+      case ToastEnum.shopTryAgain:
+        content = toast_shopTryAgain;
+        break;
       case ToastEnum.rewardRecieved:
         content = toast_rewardRecieved;
         break;

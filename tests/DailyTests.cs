@@ -67,7 +67,6 @@ public class DailyTests : GameTest
     public void DailyRoundPlaysApartFromTheLevelAndEndsOnTheReward()
     {
         LaunchMain("{\"lockLevel\": 1}");
-        host.Settle = 1.6f;
         host.Do("click start/BasicButtons.Button_goNextMenu");
         var level = SwipeOne(Level.Instance.stackWords).screen;
         var screen = host.Do("click back/ButtonManager.BackMenu");
@@ -116,6 +115,15 @@ public class DailyTests : GameTest
         Assert.Contains("level:  | Sports", screen);
         Assert.Contains("analytics: Firebase: DailyGame_StartWithCoin", screen);
         Assert.Equal(0, PlayerPrefs.GetInt("stage_current"));
+    }
+
+    [Fact]
+    public void PlainOnlySettingPlaysNoPicture()
+    {
+        LaunchMain("{\"lockLevel\": 1, \"dailyWithOrWithoutPicSelection\": 0}");
+        var screen = host.Do("click DailyGameBtn.Button_StartDaily");
+        Assert.Contains("level:  | Weather", screen);
+        Assert.DoesNotContain("picture:", screen);
     }
 
     [Fact]

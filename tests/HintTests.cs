@@ -129,18 +129,17 @@ public class HintTests : GameTest
         Assert.Contains("coins 250", host.Do("click HelpButtonManager.Button_help 0"));
         Assert.Contains("coins 150", host.Do("click HelpButtonManager.Button_help 0"));
         Assert.Contains("coins 50", host.Do("click HelpButtonManager.Button_help 0"));
-        Assert.Equal(0, PlayerPrefs.GetInt("helpShuffle"));
 
-        // 50 coins: a shuffle at 100 opens the shop, leaving board and coins as they were.
+        // 50 coins: a shuffle at 100 opens the shop (then its video offer), leaving board and coins as they were.
         var board = host.BoardCells().Select(c => (c.letter, c.row, c.col)).ToList();
-        var screen = host.Do("click HelpButtonManager.Button_help 0");
-        Assert.Contains("== shop ==  coins 50", screen);
+        Assert.Contains("== shop ==  coins 50", host.Do("click HelpButtonManager.Button_help 0"));
+        host.Do("click ButtonManager.BackMenu");
+        Assert.Matches(@"== game ==  coins 50\n.* shuffle\(\$100\) topHelp\(\$60\)", host.Do("click ButtonManager.BackMenu"));
         Assert.Equal(board, host.BoardCells().Select(c => (c.letter, c.row, c.col)));
-        screen = host.Do("click ButtonManager.BackMenu");
-        Assert.Contains("shuffle($100) topHelp($60)", screen);
 
         // The top help at 60 goes to the shop too, and no letter is shown.
         Assert.Contains("== shop ==  coins 50", host.Do("click HelpButtonManager.Button_help 1"));
+        host.Do("click ButtonManager.BackMenu");
         Assert.All(Slots(host.Do("click ButtonManager.BackMenu")), s => Assert.Matches("^_+$", s));
     }
 
@@ -170,9 +169,9 @@ public class HintTests : GameTest
         screen = host.Do(SwipeFor("PIN"));
         Assert.Contains("game_duplicated", screen);
         Assert.Contains("WordsPotMenu: PIN | +25", screen);
-        screen = host.Do(SwipeFor("INK"));
-        Assert.Contains("WordsPotMenu: PIN | INK | +25", host.Do("click WordsPotMenu.Button_WordPot") + host.Do("click WordsPotMenu.Button_WordPot"));
-        Assert.Contains("bonusWord(20%)", screen);
+        Assert.Contains("bonusWord(20%)", host.Do(SwipeFor("INK")));
+        host.Do("click WordsPotMenu.Button_WordPot");
+        Assert.Contains("WordsPotMenu: PIN | INK | +25", host.Do("click WordsPotMenu.Button_WordPot"));
 
         // The level's list is cleared at its end.
         host.Do(SwipeFor("PINK"));

@@ -10,7 +10,7 @@ using Xunit;
 
 /// <summary>
 /// Parts in the build that nothing in this version opens: each is built on top of the host's
-/// scene, as an older scene held it, and its own logic is driven.
+/// scene and its own logic driven.
 /// </summary>
 public class UnjoinedTests : GameTest
 {
@@ -24,9 +24,9 @@ public class UnjoinedTests : GameTest
         return go;
     }
 
-    static RTLTextMeshPro Text(GameObject parent) => Panel(parent, "text").AddComponent<RTLTextMeshPro>();
+    static RTLTextMeshPro Text(GameObject parent) => Child(parent, "text").AddComponent<RTLTextMeshPro>();
 
-    static GameObject Panel(GameObject parent, string name)
+    static GameObject Child(GameObject parent, string name)
     {
         var go = new GameObject(name, typeof(RectTransform));
         go.transform.SetParent(parent.transform, false);
@@ -67,9 +67,8 @@ public class UnjoinedTests : GameTest
         Assert.True(go.activeSelf);
 
         energy.IncreaseValue(5);
-        File.AppendAllText("/tmp/unjoined-3.txt", host.Do("click RetryPanel.Button_ExtraTime"));
+        host.Do("click RetryPanel.Button_ExtraTime");
         screen = host.Do("wait 2");
-        File.WriteAllText("/tmp/unjoined-2.txt", screen);
         Assert.Contains("== game ==", screen);
         Assert.DoesNotMatch("slots: .*[A-Z]", screen);
         Assert.False(go.activeSelf);
@@ -91,7 +90,7 @@ public class UnjoinedTests : GameTest
         var buttons = go.AddComponent<BasicButtons>();
         buttons.buttonManager_script = host.Get<ButtonManager>();
         Set(panel, "m_Buttons", buttons);
-        var hearts = Enumerable.Range(0, 5).Select(i => Panel(go, "heart" + i)).ToList();
+        var hearts = Enumerable.Range(0, 5).Select(i => Child(go, "heart" + i)).ToList();
         Set(panel, "m_HeartsObjects", hearts);
         panel.coinInfo_script = host.Get<CoinInfo>();
         panel.buttonManager_script = host.Get<ButtonManager>();
@@ -125,21 +124,17 @@ public class UnjoinedTests : GameTest
     {
         var file = Path.Combine(dataDir, "remote.json");
         Directory.CreateDirectory(dataDir);
-        var shop = string.Join(",", Enumerable.Range(1, 7).SelectMany(i => new[] { $"\"name{i}\":\"p{i}\"", $"\"cost{i}\":\"{i}50\"", $"\"count{i}\":\"{i}1\"" }));
+        // The last pack lacks its count.
+        var shop = string.Join(",", Enumerable.Range(1, 7).SelectMany(i => new[] { $"\"name{i}\":\"p{i}\"", $"\"cost{i}\":\"{i}50\"", $"\"count{i}\":\"{i}1\"" }).SkipLast(1));
         File.WriteAllText(file, "{\"freeCoins\":{\"insta\":\"150\",\"telegram\":\"2\",\"game1\":\"3\",\"star\":\"4\"},\"shop\":{" + shop + "}}");
         Environment.SetEnvironmentVariable("REMOTE_CONFIG", file);
         Launch();
         var data = Panel("RemoteData").AddComponent<RemoteData>();
 
-        data.FetchEnd();
+        Assert.Throws<KeyNotFoundException>(data.FetchEnd);
         Assert.Equal("150", Get<Dictionary<string, object>>(data, "freeCoins")["insta"]);
         Assert.Equal("350", Get<Dictionary<string, object>>(data, "shop")["cost3"]);
-
-        // A key missing from the remote JSON throws.
-        File.WriteAllText(file, "{\"freeCoins\":{\"insta\":\"1\"}}");
-        Firebase.RemoteConfig.FirebaseRemoteConfig.FetchAsync(TimeSpan.Zero).Wait();
-        Firebase.RemoteConfig.FirebaseRemoteConfig.ActivateFetched();
-        Assert.Throws<KeyNotFoundException>(data.FetchEnd);
+        Assert.Equal("750", Get<Dictionary<string, object>>(data, "shop")["cost7"]);
     }
 
     [Fact]
