@@ -16,7 +16,7 @@ using static ButtonManager;
 /// </summary>
 public partial class GameHost
 {
-    public const float FrameStep = 1f / 30;
+    const float FrameStep = 1f / 30;
 
     /// <summary>Seconds of frames run after each command, long enough for the animations to settle.</summary>
     public float Settle = 2.5f;
@@ -30,7 +30,6 @@ public partial class GameHost
     /// <summary>A new launch on the data folder: the scene is built and run until the main menu is up.</summary>
     public static GameHost Start(string dataDir)
     {
-        Directory.CreateDirectory(dataDir);
         ResetStatics();
         Engine.Reset(dataDir);
         var host = new GameHost();
@@ -146,8 +145,7 @@ public partial class GameHost
         if (shown.Count > 1)
             return "several: " + string.Join(", ", shown.Select(b => b.name + "/" + target));
 
-        var type = typeof(GameManager).Assembly.GetTypes().Concat(typeof(GameObject).Assembly.GetTypes())
-            .FirstOrDefault(t => t.Name == comp && typeof(Component).IsAssignableFrom(t));
+        var type = typeof(GameManager).Assembly.GetTypes().FirstOrDefault(t => t.Name == comp && typeof(Component).IsAssignableFrom(t));
         if (type == null || Method(type, method) == null)
             return "no such handler: " + target;
         var live = Engine.Objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent(type))

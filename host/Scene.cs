@@ -411,7 +411,7 @@ public partial class GameHost
         return b.gameObject;
     }
 
-    // ---- small helpers
+    // ---- parts
 
     static GameObject Obj(string name, Transform parent, bool active = true)
     {
@@ -462,12 +462,11 @@ public partial class GameHost
     void Back(GameObject button) => Click(button, Add<BasicButtons>(button), "Button_goBackMenu");
 
     /// <summary>Adds a persistent listener to the object's Button, as the inspector does.</summary>
-    Button Click(GameObject go, Component target, string method, object arg = null)
+    void Click(GameObject go, Component target, string method, object arg = null)
     {
         var button = Add<Button>(go);
         button.onClick.AddListener(() => Call(target, method, arg));
         handlers.Add((button, target, method, arg));
-        return button;
     }
 
     static MethodInfo Method(Type t, string name)
@@ -533,8 +532,7 @@ public partial class GameHost
         if (assets.TryGetValue(t, out var a))
             return a;
         string path = assetPaths.TryGetValue(t, out var p) ? p : (typeof(RemoteConfigData).IsAssignableFrom(t) ? "RemoteConfig/" : "") + t.Name;
-        a = (ScriptableObject)typeof(Resources).GetMethods().First(m => m.Name == "Load" && m.IsGenericMethod)
-            .MakeGenericMethod(t).Invoke(null, new object[] { path });
+        a = (ScriptableObject)Resources.Load(path, t);
         if (a == null && !t.IsAbstract)
             a = ScriptableObject.CreateInstance(t);
         assets[t] = a;

@@ -2,8 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Plays the sound effects and the background music. There is no sound output here: each effect
-/// played is added to itemsPlayed, oldest first, and music holds the music playing.
+/// The sound effects played, oldest first, and the background music playing.
 /// </summary>
 public class AudioManager : MonoBehaviour
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Font asset slot of a letter tile; nothing in this version reads it.
+/// Font asset of a letter tile.
 /// </summary>
 public class GFontHolder : ScriptableObject
 {

@@ -18,6 +18,20 @@ public class LevelHolder : ScriptableObject
     /// </summary>
     public static int levelNum_last;
 
+    /// <summary>
+    /// A level store's key: the language's save prefix, and the type for daily levels.
+    /// </summary>
+    public static string SaveKey(string name)
+    {
+        string t = "";
+        if (levelType != LevelType.normal)
+        {
+            t = "_" + levelType.ToString();
+        }
+
+        return I2Helper.SavePrefTerm + name + t;
+    }
+
     public Level currentLevel => Level.Instance;
 
     public AllLevels allLevels { get; } = new AllLevels();
@@ -39,7 +53,7 @@ public class LevelHolder : ScriptableObject
         {
             string path = LevelsSheetManager.getSheetData(type).levelsSheetPath;
             int count = 0;
-            while (!string.IsNullOrEmpty(I2Helper.FromTerm(path + (count + 1), true)))
+            while (!string.IsNullOrEmpty((path + (count + 1)).FromTerm(true)))
             {
                 count++;
             }

@@ -26,22 +26,7 @@ public class WordObjectArray : IEnumerable<WordObject>
     Level level;
     MGrid grid;
 
-    /// <summary>
-    /// One slot per language prefix and level type, like the other level stores.
-    /// </summary>
-    static string keyName_words
-    {
-        get
-        {
-            string t = "";
-            if (LevelHolder.levelType != LevelType.normal)
-            {
-                t = "_" + LevelHolder.levelType.ToString();
-            }
-
-            return I2Helper.SavePrefTerm + "Level_StackBoard_words" + t;
-        }
-    }
+    static string keyName_words => LevelHolder.SaveKey("Level_StackBoard_words");
 
     public static void ClearPrefs()
     {

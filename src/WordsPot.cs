@@ -24,19 +24,7 @@ public class WordsPot
     [NonSerialized]
     private string wordsLanguage;
 
-    static string keyName_foundedWords
-    {
-        get
-        {
-            string levelTypeText = "";
-            if (LevelHolder.levelType != LevelType.normal)
-            {
-                levelTypeText = "_" + LevelHolder.levelType.ToString();
-            }
-
-            return I2Helper.SavePrefTerm + "Level_wordsPot" + levelTypeText;
-        }
-    }
+    static string keyName_foundedWords => LevelHolder.SaveKey("Level_wordsPot");
 
     bool isLastLevel => Level.Instance.levelNumber == LevelHolder.levelNum_last;
 

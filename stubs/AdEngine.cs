@@ -23,7 +23,6 @@ namespace LorlevanEngine.Moovia
 public enum AdEventArgs
 {
     Finished,
-    Skipped,
     Failed,
     VideoAdTryingToShow,
     VideoAdLoadTimeOut

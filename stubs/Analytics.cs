@@ -15,10 +15,7 @@ internal static class ServiceLog
 
     public static void Append(string file, string line)
     {
-        string folder = Application.persistentDataPath ?? "";
-        if (folder != "")
-            Directory.CreateDirectory(folder);
-        File.AppendAllText(Path.Combine(folder, file), line.Replace("\r", "").Replace("\n", "\\n") + "\n");
+        File.AppendAllText(Path.Combine(Application.persistentDataPath, file), line.Replace("\r", "").Replace("\n", "\\n") + "\n");
     }
 
     public static string Text(object value) => Convert.ToString(value, CultureInfo.InvariantCulture);
@@ -31,10 +28,8 @@ namespace GameAnalyticsSDK
 {
     public enum GAProgressionStatus
     {
-        Undefined,
         Start,
-        Complete,
-        Fail
+        Complete
     }
 
     public static class GameAnalytics

@@ -3,7 +3,6 @@
 // and the zone stays loaded for the next view. Showing a zone not loaded reports Failed.
 using System;
 using System.Collections.Generic;
-using UnityEngine;
 
 namespace LorlevanEngine.Moovia
 {

@@ -10,7 +10,6 @@ namespace EasyMobile
         static string SavePng(byte[] png, string filename)
         {
             string path = Path.Combine(Application.persistentDataPath, filename + ".png");
-            Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllBytes(path, png);
             return path;
         }

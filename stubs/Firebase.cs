@@ -63,9 +63,6 @@ namespace Firebase.Analytics
 
         public static void LogEvent(string name) => LogEvent(name, new Parameter[0]);
 
-        public static void LogEvent(string name, string parameterName, string parameterValue) =>
-            LogEvent(name, new Parameter(parameterName, parameterValue));
-
         public static void LogEvent(string name, params Parameter[] parameters) =>
             ServiceLog.Append(ServiceLog.Analytics, ("Firebase: " + name + " " +
                 ServiceLog.Params(parameters.Select(p => new KeyValuePair<string, object>(p.Name, p.Value)))).TrimEnd());
@@ -82,13 +79,11 @@ namespace Firebase.RemoteConfig
     public static class FirebaseRemoteConfig
     {
         /// <summary>Environment setting naming the JSON file with the server's values.</summary>
-        public const string ServerFileSetting = "REMOTE_CONFIG";
+        const string ServerFileSetting = "REMOTE_CONFIG";
 
         static readonly Dictionary<string, string> defaults = new Dictionary<string, string>();
         static Dictionary<string, string> active = new Dictionary<string, string>();
         static Dictionary<string, string> fetched;
-        // Activated values belong to one install (data folder); a new one starts with none.
-        static string activeFor;
 
         /// <summary>A string as itself, anything else as its JSON text.</summary>
         static string Text(object value)
@@ -131,15 +126,13 @@ namespace Firebase.RemoteConfig
             if (fetched == null)
                 return false;
             active = fetched;
-            activeFor = UnityEngine.Application.persistentDataPath;
             fetched = null;
             return true;
         }
 
         public static ConfigValue GetValue(string key)
         {
-            string value = null;
-            if ((activeFor != UnityEngine.Application.persistentDataPath || !active.TryGetValue(key, out value)) && !defaults.TryGetValue(key, out value))
+            if (!active.TryGetValue(key, out string value) && !defaults.TryGetValue(key, out value))
                 value = "";
             return new ConfigValue { StringValue = value };
         }
@@ -166,27 +159,19 @@ namespace Firebase.Messaging
 
     public class TokenReceivedEventArgs : EventArgs
     {
-        public string Token { get; }
-
-        public TokenReceivedEventArgs(string token)
-        {
-            Token = token;
-        }
     }
 
     public static class FirebaseMessaging
     {
-        static readonly string token = Guid.NewGuid().ToString("N");
-
         public static bool TokenRegistrationOnInitEnabled;
 
-        /// <summary>A handler added while token registration is on receives this install's token.</summary>
+        /// <summary>A handler added while token registration is on is told of a token at once.</summary>
         public static event EventHandler<TokenReceivedEventArgs> TokenReceived
         {
             add
             {
                 if (TokenRegistrationOnInitEnabled)
-                    value(null, new TokenReceivedEventArgs(token));
+                    value(null, new TokenReceivedEventArgs());
             }
             remove { }
         }
@@ -194,9 +179,9 @@ namespace Firebase.Messaging
         public static event EventHandler<MessageReceivedEventArgs> MessageReceived;
 
         /// <summary>Host-facing: delivers a push message carrying the given data.</summary>
-        public static void Deliver(IDictionary<string, string> data, string from = "local")
+        public static void Deliver(IDictionary<string, string> data)
         {
-            var message = new FirebaseMessage { From = from, Data = new Dictionary<string, string>(data) };
+            var message = new FirebaseMessage { From = "local", Data = new Dictionary<string, string>(data) };
             MessageReceived?.Invoke(null, new MessageReceivedEventArgs(message));
         }
     }

@@ -22,7 +22,7 @@ namespace I2.Loc
     public static class LocalizationManager
     {
         /// <summary>PlayerPrefs key of the chosen language.</summary>
-        public const string LanguagePrefsKey = "I2 Language";
+        const string LanguagePrefsKey = "I2 Language";
 
         static readonly string[] rtlLanguages = { "Persian", "Farsi", "Arabic", "Hebrew", "Urdu" };
         static List<string> languages;
@@ -32,7 +32,7 @@ namespace I2.Loc
         public static event Action OnLocalizeEvent;
 
         /// <summary>(Re)reads the sheet.</summary>
-        public static void LoadSheet()
+        internal static void LoadSheet()
         {
             languages = new List<string>();
             terms = new Dictionary<string, string[]>();
@@ -181,7 +181,7 @@ namespace I2.Loc
         }
 
         /// <summary>Replaces each {[NAME]} whose value a manager knows (the local one first).</summary>
-        public static string ApplyLocalizationParams(string translation, ILocalizationParamsManager local = null)
+        internal static string ApplyLocalizationParams(string translation, ILocalizationParamsManager local = null)
         {
             if (string.IsNullOrEmpty(translation) || !translation.Contains("{["))
                 return translation;
@@ -259,7 +259,7 @@ namespace I2.Loc
             active.Remove(this);
         }
 
-        public void OnLocalize(bool Force = false)
+        internal void OnLocalize(bool Force = false)
         {
             string translation = LocalizationManager.GetTranslation(Term);
             if (translation == null)

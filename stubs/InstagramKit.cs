@@ -18,14 +18,12 @@ namespace VoxelBusters.InstagramKit
     public class StoryContent
     {
         public readonly string filePath;
-        public readonly bool isVideo;
         public Sticker sticker;
         public string attachmentUrl;
 
         public StoryContent(string filePath, bool isVideo)
         {
             this.filePath = filePath;
-            this.isVideo = isVideo;
         }
 
         public void SetSticker(Sticker sticker)
@@ -62,10 +60,6 @@ namespace VoxelBusters.InstagramKit.Common.Utility
 {
     public static class FileOperations
     {
-        public static void WriteAllBytes(string path, byte[] bytes)
-        {
-            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(path)));
-            File.WriteAllBytes(path, bytes);
-        }
+        public static void WriteAllBytes(string path, byte[] bytes) => File.WriteAllBytes(path, bytes);
     }
 }

@@ -34,7 +34,7 @@ namespace NaughtyAttributes
     /// <summary>Choices (display name, value) for an inspector dropdown.</summary>
     public class DropdownList<T>
     {
-        public readonly List<KeyValuePair<string, T>> values = new List<KeyValuePair<string, T>>();
+        readonly List<KeyValuePair<string, T>> values = new List<KeyValuePair<string, T>>();
 
         public void Add(string displayName, T value)
         {

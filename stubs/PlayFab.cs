@@ -1,6 +1,5 @@
 // Stand-in for the game server's client (PlayFab): the player's invite code is made once and kept in
 // PlayerPrefs; a friend's code sent to the server is appended to playfab.log in the data folder.
-using System;
 using System.Text;
 using UnityEngine;
 

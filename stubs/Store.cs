@@ -86,7 +86,6 @@ namespace Billing
 
         static void Save(IEnumerable<PurchaseInfo> purchases)
         {
-            Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllLines(FilePath, purchases.Select(p => p.productId + " " + p.purchaseToken));
         }
     }

@@ -24,7 +24,7 @@ namespace TMPro
             get
             {
                 Measure(out int longestLine, out int lines);
-                return new Bounds(Vector3.zero, new Vector3(longestLine * glyphWidth * fontSize, lines * fontSize, 0));
+                return new Bounds { size = new Vector3(longestLine * glyphWidth * fontSize, lines * fontSize, 0) };
             }
         }
 

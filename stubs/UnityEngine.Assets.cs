@@ -13,16 +13,13 @@ using Newtonsoft.Json.Serialization;
 
 namespace UnityEngine
 {
-    public class Texture : Object
+    public class Texture2D : Object
     {
         public int width, height;
-    }
 
-    public class Texture2D : Texture
-    {
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
 
-        /// A real PNG of the texture's size, blank (white).
+        // A real PNG of the texture's size, blank (white).
         public byte[] EncodeToPNG()
         {
             var raw = new MemoryStream();
@@ -43,7 +40,7 @@ namespace UnityEngine
             return png.ToArray();
         }
 
-        /// A real baseline JPEG of the texture's size, blank (mid grey): every 8x8 block has DC difference 0 and no AC.
+        // A real baseline JPEG of the texture's size, blank (mid grey): every 8x8 block has DC difference 0 and no AC.
         public byte[] EncodeToJPG()
         {
             var j = new MemoryStream();
@@ -112,10 +109,7 @@ namespace UnityEngine
         }
     }
 
-    public class Sprite : Object
-    {
-        public Texture2D texture;
-    }
+    public class Sprite : Object { }
 
     public static class Resources
     {
@@ -123,7 +117,7 @@ namespace UnityEngine
         static string Root => Path.Combine(AppContext.BaseDirectory, "Resources");
 
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
-        internal static Object Load(string path, Type type)
+        public static Object Load(string path, Type type)
         {
             if (!cache.TryGetValue(path, out var hits)) cache[path] = hits = new List<Object>();
             var o = hits.FirstOrDefault(h => h && type.IsInstanceOfType(h));
@@ -149,7 +143,7 @@ namespace UnityEngine
                 if (!File.Exists(file + ".png")) return null;
                 var tex = Texture2D.FromImage(File.ReadAllBytes(file + ".png"), name);
                 if (tex == null || type == typeof(Texture2D)) return tex;
-                return new Sprite { texture = tex, name = name };
+                return new Sprite { name = name };
             }
             if (!File.Exists(file + ".json") || !typeof(ScriptableObject).IsAssignableFrom(type)) return null;
             var so = (ScriptableObject)UnityJson.CreateFrom(JObject.Parse(File.ReadAllText(file + ".json")), type);
@@ -284,7 +278,7 @@ namespace UnityEngine.Networking
         public Texture2D texture { get; internal set; }
     }
 
-    public class UnityWebRequestAsyncOperation : AsyncOperation { }
+    public class UnityWebRequestAsyncOperation : YieldInstruction { }
 
     // Only local files can be had: a file:// URL or a path. Anything else fails as having no connection.
     public class UnityWebRequest

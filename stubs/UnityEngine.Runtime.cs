@@ -13,31 +13,29 @@ namespace UnityEngine
         internal static double clock;
         public static float time => (float)clock;
         public static float deltaTime { get; internal set; }
-        public static float unscaledTime => time;
     }
 
-    public enum KeyCode { None = 0, Escape = 27, W = 119 }
+    public enum KeyCode { Escape = 27, W = 119 }
 
     public static class Input
     {
-        static readonly HashSet<int> held = new HashSet<int>(), pressed = new HashSet<int>();
+        static readonly HashSet<int> held = new HashSet<int>();
         static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
         public static Vector3 mousePosition { get; set; }
 
         public static bool GetMouseButton(int button) => held.Contains(button);
-        public static bool GetMouseButtonDown(int button) => pressed.Contains(button);
         public static bool GetKeyDown(KeyCode key) => keys.Contains(key);
 
-        /// Host: presses or releases a mouse button (GetMouseButtonDown is true for the next frame).
+        // Host: presses or releases a mouse button.
         public static void SetMouseButton(int button, bool down)
         {
-            if (down && held.Add(button)) pressed.Add(button);
-            if (!down) held.Remove(button);
+            if (down) held.Add(button);
+            else held.Remove(button);
         }
-        /// Host: GetKeyDown(key) is true during the next frame only.
+        // Host: GetKeyDown(key) is true during the next frame only.
         public static void PressKey(KeyCode key) => keys.Add(key);
 
-        internal static void EndFrame() { pressed.Clear(); keys.Clear(); }
+        internal static void EndFrame() => keys.Clear();
         internal static void Clear() { EndFrame(); held.Clear(); mousePosition = Vector3.zero; }
     }
 
@@ -45,7 +43,7 @@ namespace UnityEngine
     {
         static Camera _main;
         public static Camera main => _main ? _main : (_main = new GameObject("Main Camera").AddComponent<Camera>());
-        /// World space is screen space here.
+        // World space is screen space here.
         public Vector3 ScreenToWorldPoint(Vector3 position) => position;
     }
 
@@ -62,22 +60,18 @@ namespace UnityEngine
         public static void LogException(Exception e) => LogError(e);
     }
 
-    public enum RuntimePlatform { OSXPlayer = 1, WindowsPlayer = 2, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum RuntimePlatform { OSXPlayer = 1, IPhonePlayer = 8, LinuxPlayer = 13 }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
     public static class Application
     {
         public static string persistentDataPath { get; internal set; } = Path.Combine(Path.GetTempPath(), "game-data");
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-        /// Settable by the host to play without a connection.
-        public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static string version => (System.Reflection.Assembly.GetEntryAssembly() ?? typeof(Application).Assembly).GetName().Version.ToString(3);
+        public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
 
         public static void OpenURL(string url)
         {
-            Directory.CreateDirectory(persistentDataPath);
             File.AppendAllText(Path.Combine(persistentDataPath, "urls.log"), url + "\n");
-            Console.WriteLine("[OpenURL] " + url);
         }
         public static void Quit() => Engine.QuitRequested = true;
     }
@@ -105,9 +99,8 @@ namespace UnityEngine
         {
             s = File.Exists(FilePath) ? JsonConvert.DeserializeObject<Store>(File.ReadAllText(FilePath)) ?? new Store() : new Store();
         }
-        public static void Save()
+        static void Save()
         {
-            Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllText(FilePath, JsonConvert.SerializeObject(s, Formatting.Indented));
         }
 
@@ -120,19 +113,14 @@ namespace UnityEngine
         public static void SetString(string key, string value) { Remove(key); s.strings[key] = value ?? ""; Save(); }
         public static bool HasKey(string key) => s.ints.ContainsKey(key) || s.floats.ContainsKey(key) || s.strings.ContainsKey(key);
         public static void DeleteKey(string key) { Remove(key); Save(); }
-        public static void DeleteAll() { s = new Store(); Save(); }
     }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.All)] public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
     [AttributeUsage(AttributeTargets.Class)]
-    public sealed class CreateAssetMenuAttribute : Attribute { public string menuName { get; set; } public string fileName { get; set; } public int order { get; set; } }
+    public sealed class CreateAssetMenuAttribute : Attribute { public string menuName { get; set; } public string fileName { get; set; } }
     [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
     [AttributeUsage(AttributeTargets.Method)]
     public sealed class RuntimeInitializeOnLoadMethodAttribute : Attribute { }
@@ -145,26 +133,23 @@ namespace UnityEngine
     public class CanvasGroup : Behaviour
     {
         public float alpha = 1;
-        public bool interactable = true;
-        public bool blocksRaycasts = true;
     }
 
     // Keeps its parameters; host-registered events stand in for the animation events of the clips.
     public class Animator : Behaviour
     {
         internal static readonly List<(float at, Animator animator, Action action)> pending = new List<(float, Animator, Action)>();
-        public Dictionary<string, object> parameters = new Dictionary<string, object>();
-        public List<(string name, float delay, Action action)> events = new List<(string, float, Action)>();
+        Dictionary<string, object> parameters = new Dictionary<string, object>();
+        List<(string name, float delay, Action action)> events = new List<(string, float, Action)>();
 
         public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
         public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
         public void SetBool(string name, bool value) { parameters[name] = value; if (value) Fire(name); }
         public void SetInteger(string name, int value) => parameters[name] = value;
-        public void SetFloat(string name, float value) => parameters[name] = value;
         public void SetTrigger(string name) { parameters[name] = true; Fire(name); }
         public void Play(string stateName) => Fire(stateName);
 
-        /// Host: when Play(name), SetTrigger(name) or SetBool(name, true) is called, action runs delay seconds later.
+        // Host: when Play(name), SetTrigger(name) or SetBool(name, true) is called, action runs delay seconds later.
         public void AddEvent(string name, float delay, Action action) => events.Add((name, delay, action));
 
         void Fire(string name)
@@ -187,7 +172,7 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public MinMaxGradient startColor = new MinMaxGradient(Color.white);
+        MinMaxGradient startColor;
         public MainModule main => new MainModule { system = this };
 
         public struct MainModule
@@ -198,10 +183,8 @@ namespace UnityEngine
         [Serializable]
         public struct MinMaxGradient
         {
-            public Color color;
             public Gradient gradient;
-            public MinMaxGradient(Color color) { this.color = color; gradient = null; }
-            public MinMaxGradient(Gradient gradient) { color = default; this.gradient = gradient; }
+            public MinMaxGradient(Gradient gradient) { this.gradient = gradient; }
         }
     }
 
@@ -230,12 +213,10 @@ namespace UnityEngine.SceneManagement
 {
     public static class SceneManager
     {
-        /// Host: builds the scene of a build index; LoadScene calls it after the old scene's objects are destroyed.
-        public static Action<int> sceneBuilder;
+        // The old scene's objects are destroyed; the host builds no other scene.
         public static void LoadScene(int sceneBuildIndex)
         {
             foreach (var g in Engine.Objects.Where(g => g.transform.parent == null && !g.keptOnLoad)) Engine.DestroyNow(g);
-            sceneBuilder?.Invoke(sceneBuildIndex);
         }
     }
 }
@@ -243,9 +224,5 @@ namespace UnityEngine.SceneManagement
 namespace UnityEngine.Serialization
 {
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public sealed class FormerlySerializedAsAttribute : Attribute
-    {
-        public string oldName { get; }
-        public FormerlySerializedAsAttribute(string oldName) { this.oldName = oldName; }
-    }
+    public sealed class FormerlySerializedAsAttribute : Attribute { public FormerlySerializedAsAttribute(string oldName) { } }
 }

@@ -9,7 +9,6 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
     [Serializable]
     public abstract class UnityEventBase
@@ -17,7 +16,6 @@ namespace UnityEngine.Events
         protected List<Delegate> listeners = new List<Delegate>();
         protected void Add(Delegate d) => listeners.Add(d);
         protected void Remove(Delegate d) { int i = listeners.LastIndexOf(d); if (i >= 0) listeners.RemoveAt(i); }
-        public void RemoveAllListeners() => listeners.Clear();
         protected void Call(params object[] args)
         {
             foreach (var d in listeners.ToList())
@@ -43,14 +41,6 @@ namespace UnityEngine.Events
         public void RemoveListener(UnityAction<T0> call) => Remove(call);
         public void Invoke(T0 arg0) => Call(arg0);
     }
-
-    [Serializable]
-    public class UnityEvent<T0, T1> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1> call) => Add(call);
-        public void RemoveListener(UnityAction<T0, T1> call) => Remove(call);
-        public void Invoke(T0 arg0, T1 arg1) => Call(arg0, arg1);
-    }
 }
 
 namespace UnityEngine.EventSystems
@@ -63,7 +53,6 @@ namespace UnityEngine.UI
     public class Graphic : EventSystems.UIBehaviour
     {
         public Color color = Color.white;
-        public bool raycastTarget = true;
     }
 
     public class Text : Graphic
@@ -94,10 +83,7 @@ namespace UnityEngine.UI
         public string text = "";
     }
 
-    public class VerticalLayoutGroup : EventSystems.UIBehaviour
-    {
-        public float spacing;
-    }
+    public class VerticalLayoutGroup : EventSystems.UIBehaviour { }
 
     public class ContentSizeFitter : EventSystems.UIBehaviour { }
 
@@ -112,14 +98,14 @@ namespace UnityEngine.UI
             foreach (var c in children) ForceRebuildLayoutImmediate(c);
             var group = layoutRoot.GetComponent<VerticalLayoutGroup>();
             if (group == null || !group.enabled) return;
-            float height = children.Sum(c => c.sizeDelta.y) + group.spacing * Math.Max(0, children.Count - 1);
+            float height = children.Sum(c => c.sizeDelta.y);
             if (layoutRoot.GetComponent<ContentSizeFitter>() != null)
                 layoutRoot.sizeDelta = new Vector2(layoutRoot.sizeDelta.x, height);
             float y = layoutRoot.rect.yMax;
             foreach (var c in children)
             {
                 c.anchoredPosition = new Vector2(c.anchoredPosition.x, y - (1 - c.pivot.y) * c.sizeDelta.y);
-                y -= c.sizeDelta.y + group.spacing;
+                y -= c.sizeDelta.y;
             }
         }
     }

@@ -21,10 +21,9 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
         public override bool Equals(object o) => o is Object other ? this == other : o == null && IsNull(this);
         public override int GetHashCode() => base.GetHashCode();
-        public override string ToString() => (name ?? "") + " (" + GetType().Name + ")";
         static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed;
 
-        /// Destroyed at the end of the frame.
+        // Destroyed at the end of the frame.
         public static void Destroy(Object obj)
         {
             if (obj) Engine.destroyQueue.Add(obj);
@@ -46,8 +45,6 @@ namespace UnityEngine
         [NonSerialized] internal bool selfActive = true, keptOnLoad;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
-        public GameObject(string name) : this(name, new Type[0]) { }
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -131,7 +128,6 @@ namespace UnityEngine
             c.Step();
             return c;
         }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
         public void StopAllCoroutines()
         {
             foreach (var c in Engine.coroutines.Where(c => ReferenceEquals(c.owner, this))) c.done = true;
@@ -166,9 +162,8 @@ namespace UnityEngine
         [NonSerialized] internal List<Transform> children = new List<Transform>();
         public Vector3 localPosition;
         public Quaternion localRotation = Quaternion.identity;
-        public Vector3 localScale = Vector3.one;
 
-        public Transform parent { get => _parent; set => SetParent(value); }
+        public Transform parent { get => _parent; set => SetParent(value, true); }
         public Vector3 position
         {
             get => _parent == null ? localPosition : _parent.position + localPosition;
@@ -182,7 +177,6 @@ namespace UnityEngine
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
 
-        public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
         {
             var pos = position;
@@ -239,10 +233,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone { get; internal set; } = true;
-    }
 
     // A running coroutine: a stack of enumerators (nested IEnumerators run on top) and what the top waits for.
     public sealed class Coroutine : YieldInstruction
@@ -275,7 +265,6 @@ namespace UnityEngine
                     case WaitForSeconds w: resumeAt = Time.time + w.seconds; return;
                     case WaitForEndOfFrame _: atEndOfFrame = true; return;
                     case Coroutine c: waiting = () => !c.done; return;
-                    case AsyncOperation op: waiting = () => !op.isDone; return;
                     case IEnumerator e: stack.Push(e); continue;
                     default: return;
                 }
@@ -295,7 +284,7 @@ namespace UnityEngine
         public static bool QuitRequested;
         public static readonly List<string> Errors = new List<string>();
 
-        /// Live GameObjects, roots and children.
+        // Live GameObjects, roots and children.
         public static IEnumerable<GameObject> Objects => all.Where(g => !g.destroyed).ToList();
 
         public static void Reset(string dataPath)
@@ -311,6 +300,7 @@ namespace UnityEngine
             Input.Clear();
             Resources.cache.Clear();
             Application.persistentDataPath = dataPath;
+            System.IO.Directory.CreateDirectory(dataPath);
             PlayerPrefs.Load();
         }
 
@@ -338,13 +328,6 @@ namespace UnityEngine
             Input.EndFrame();
         }
 
-        /// Sends OnApplicationFocus(focus) to every active MonoBehaviour.
-        public static void ApplicationFocus(bool focus)
-        {
-            foreach (var b in all.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>().ToList())
-                if (b.isActiveAndEnabled) Send(b, "OnApplicationFocus", focus);
-        }
-
         // Each coroutine resumes at most once a frame (a wait on another coroutine ends in the frame it finishes);
         // those waiting for the end of the frame resume once more after it.
         static void RunCoroutines(bool endOfFrame)
@@ -358,18 +341,18 @@ namespace UnityEngine
             coroutines.RemoveAll(c => c.done);
         }
 
-        internal static object Send(object target, string message, params object[] args)
+        internal static object Send(object target, string message)
         {
             var key = (target.GetType(), message);
             if (!methods.TryGetValue(key, out var m))
             {
                 for (var t = target.GetType(); t != null && m == null; t = t.BaseType)
                     m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                        .FirstOrDefault(x => x.Name == message && x.GetParameters().Length == args.Length);
+                        .FirstOrDefault(x => x.Name == message && x.GetParameters().Length == 0);
                 methods[key] = m;
             }
             if (m == null) return null;
-            try { return m.Invoke(target, args); }
+            try { return m.Invoke(target, null); }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return null; }
         }
 

@@ -8,9 +8,8 @@ using UnityEngine;
 namespace ValtaNo.Tournament
 {
     /// <summary>
-    /// Texts, fonts, timing and standings of the tournament. The other players come from the game
-    /// server; here they are the asset's own list. The player's points and flags are kept in
-    /// PlayerPrefs per tournament, so a new start time begins afresh.
+    /// Texts, fonts, timing and standings of the tournament. The player's points and flags are kept
+    /// in PlayerPrefs per tournament, so a new start time begins afresh.
     /// </summary>
     [CreateAssetMenu(menuName = "Tournament/DataSource")]
     public class TournamentDataSourceBase : ScriptableObject
