@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -9,12 +8,8 @@ public class DailyTests : GameTest
     /// <summary>Starts the game with the server's daily settings and closes the first popup: the main menu.</summary>
     string LaunchMain(string dailyGame)
     {
-        var file = Path.Combine(dataDir, "remote.json");
-        Directory.CreateDirectory(dataDir);
-        File.WriteAllText(file, "{\"dailyGame\": " + dailyGame + "}");
-        Environment.SetEnvironmentVariable("REMOTE_CONFIG", file);
-        Launch();
-        return host.Do("click MsgMenu.Actication_controller");
+        Remote("{\"dailyGame\": " + dailyGame + "}");
+        return LaunchMain();
     }
 
     /// <summary>The main menu left for the settings and opened again: the daily button is enabled anew.</summary>
@@ -32,43 +27,12 @@ public class DailyTests : GameTest
         return ReopenMain();
     }
 
-    /// <summary>Swipes one of the words that lies along a straight run of tiles; returns the word and the screen.</summary>
-    (string word, string screen) SwipeOne(System.Collections.Generic.IEnumerable<string> words)
-    {
-        var cells = host.BoardCells();
-        int top = cells.Max(c => c.row);
-        var (word, swipe) = (from w in words
-                             from s in cells.Where(c => c.letter == w[0])
-                             from d in new[] { ("right", 0, 1), ("up", 1, 0) }
-                             where Enumerable.Range(0, w.Length).All(k => cells.Any(c => c.row == s.row + d.Item2 * k && c.col == s.col + d.Item3 * k && c.letter == w[k]))
-                             select (w, $"swipe {top - s.row} {s.col} {d.Item1} {w}")).First();
-        var screen = host.Do(swipe);
-        Assert.Contains("swiped: " + word + " (correct)", screen);
-        return (word, screen);
-    }
-
-    /// <summary>Swipes every word of the shown level; returns the last screen.</summary>
-    string Solve()
-    {
-        var todo = Level.Instance.stackWords.ToList();
-        string screen = null;
-        while (todo.Count > 0)
-        {
-            var (word, last) = SwipeOne(todo);
-            todo.Remove(word);
-            screen = last;
-        }
-        return screen;
-    }
-
-    static string[] Slots(string screen) => screen.Split('\n').Where(l => l.StartsWith("slots: ")).ToArray();
-
     [Fact]
     public void DailyRoundPlaysApartFromTheLevelAndEndsOnTheReward()
     {
         LaunchMain("{\"lockLevel\": 1}");
         host.Do("click start/BasicButtons.Button_goNextMenu");
-        var level = SwipeOne(Level.Instance.stackWords).screen;
+        var level = Solve(Level.Instance.stackWords.First(w => SwipeFor(w) != null));
         var screen = host.Do("click back/ButtonManager.BackMenu");
         Assert.Contains("daily: Daily puzzle", screen);
 
@@ -76,7 +40,7 @@ public class DailyTests : GameTest
         screen = host.Do("click DailyGameBtn.Button_StartDaily");
         Assert.Contains("level:  | In the picture", screen);
         Assert.Contains("picture: 0", screen);
-        Assert.All(screen.Split('\n').Where(l => l.StartsWith("slots: ")), l => Assert.Matches("^slots: [_ ]+$", l));
+        Assert.All(Lines(screen, "slots: "), l => Assert.Matches("^slots: [_ ]+$", l));
         Assert.Contains("analytics: Firebase: DailyGame_Start", screen);
 
         screen = Solve();
@@ -95,7 +59,7 @@ public class DailyTests : GameTest
         host.Do("click back/ButtonManager.BackMenu");
         screen = host.Do("click start/BasicButtons.Button_goNextMenu");
         Assert.Contains("level: Level 1 | Colors", screen);
-        Assert.Equal(Slots(level), Slots(screen));
+        Assert.Equal(Lines(level, "slots: "), Lines(screen, "slots: "));
     }
 
     [Fact]

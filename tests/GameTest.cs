@@ -20,14 +20,69 @@ public abstract class GameTest : IDisposable
         return host;
     }
 
+    /// <summary>Starts the game and closes the first popup: the main menu's screen.</summary>
+    protected string LaunchMain()
+    {
+        Launch();
+        return host.Do("click MsgMenu.Actication_controller");
+    }
+
     /// <summary>Starts the game and presses play: the first level's game screen.</summary>
     protected GameHost LaunchLevel()
     {
+        LaunchMain();
+        host.Do("click start/BasicButtons.Button_goNextMenu");
+        return host;
+    }
+
+    /// <summary>Starts the game at a level the player reached before, and presses play.</summary>
+    protected GameHost LaunchAt(int current, int last)
+    {
         Launch();
+        StartManager.levelNum_current = current;
+        StartManager.levelNum_last = last;
         host.Do("click MsgMenu.Actication_controller");
         host.Do("click start/BasicButtons.Button_goNextMenu");
         return host;
     }
+
+    /// <summary>The server's remote config for the next launches: remote_key -> JSON object; ' stands for ".</summary>
+    protected void Remote(string json)
+    {
+        string file = Path.Combine(Directory.CreateDirectory(dataDir).FullName, "remote.json");
+        File.WriteAllText(file, json.Replace('\'', '"'));
+        Environment.SetEnvironmentVariable("REMOTE_CONFIG", file);
+    }
+
+    /// <summary>The swipe that spells the word along a straight run of tiles, or null.</summary>
+    protected string SwipeFor(string word)
+    {
+        var cells = host.BoardCells();
+        int top = cells.Max(c => c.row);
+        foreach (var start in cells.Where(c => c.letter == word[0]))
+            foreach (var (dir, dr, dc) in new[] { ("right", 0, 1), ("left", 0, -1), ("up", 1, 0), ("down", -1, 0) })
+                if (Enumerable.Range(0, word.Length).All(k => cells.Any(c => c.row == start.row + dr * k && c.col == start.col + dc * k && c.letter == word[k])))
+                    return $"swipe {top - start.row} {start.col} {dir} {word}";
+        return null;
+    }
+
+    /// <summary>Swipes the words (none: the level's words not found yet) in whatever order the board lets them be spelled; returns the last screen.</summary>
+    protected string Solve(params string[] words)
+    {
+        var todo = (words.Length > 0 ? words : Level.Instance.stackWords.Except(Level.Instance.foundedWords)).ToList();
+        string screen = null;
+        while (todo.Count > 0)
+        {
+            var word = todo.First(w => SwipeFor(w) != null);
+            screen = host.Do(SwipeFor(word));
+            Assert.Contains("swiped: " + word + " (correct)", screen);
+            todo.Remove(word);
+        }
+        return screen;
+    }
+
+    /// <summary>The screen's lines that begin so, e.g. "slots: ".</summary>
+    protected static string[] Lines(string screen, string start) => screen.Split('\n').Where(l => l.StartsWith(start)).ToArray();
 
     protected string Log(string name)
     {

@@ -1,54 +1,19 @@
-using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class HintTests : GameTest
 {
-    void Remote(string json)
-    {
-        string file = Path.Combine(Directory.CreateDirectory(dataDir).FullName, "remote.json");
-        File.WriteAllText(file, json.Replace('\'', '"'));
-        Environment.SetEnvironmentVariable("REMOTE_CONFIG", file);
-    }
-
-    /// <summary>Starts the game on a level reached before, and presses play.</summary>
-    GameHost LaunchAt(int level)
-    {
-        Launch();
-        StartManager.levelNum_current = StartManager.levelNum_last = level;
-        host.Do("click MsgMenu.Actication_controller");
-        host.Do("click start/BasicButtons.Button_goNextMenu");
-        return host;
-    }
-
     StackBoardController Board => host.Get<StackBoardController>();
 
-    /// <summary>The swipe spelling the word along a straight run of tiles, or null.</summary>
-    string SwipeFor(string word)
+    /// <summary>Finds spellable level words other than the kept one (and its prefixes), until the kept one can be spelled.</summary>
+    void Uncover(string kept)
     {
-        var cells = host.BoardCells();
-        int top = cells.Max(c => c.row);
-        foreach (var start in cells.Where(c => c.letter == word[0]))
-            foreach (var (dir, dr, dc) in new[] { ("right", 0, 1), ("left", 0, -1), ("up", 1, 0), ("down", -1, 0) })
-                if (Enumerable.Range(0, word.Length).All(k => cells.Any(c => c.row == start.row + dr * k && c.col == start.col + dc * k && c.letter == word[k])))
-                    return $"swipe {top - start.row} {start.col} {dir} {word}";
-        return null;
+        while (SwipeFor(kept) == null && Board.visibleWords.Count > 0)
+            Solve(Board.visibleWords.Select(v => v.wordObject.stackWord).First(w => !kept.StartsWith(w) && !w.StartsWith(kept)));
     }
 
-    /// <summary>Finds spellable level words other than those kept, until one of the kept can be spelled.</summary>
-    void Solve(params string[] kept)
-    {
-        while (kept.All(w => SwipeFor(w) == null) && Board.visibleWords.Count > 0)
-        {
-            string word = Board.visibleWords.Select(v => v.wordObject.stackWord).First(w => !kept.Any(k => k.StartsWith(w) || w.StartsWith(k)));
-            Assert.Contains("(correct)", host.Do(SwipeFor(word)));
-        }
-    }
-
-    static string[] Slots(string screen) =>
-        screen.Split('\n').Where(l => l.StartsWith("slots: ")).SelectMany(l => l.Substring(7).Split(' ')).ToArray();
+    static string[] Slots(string screen) => Lines(screen, "slots: ").SelectMany(l => l.Substring(7).Split(' ')).ToArray();
 
     string Letters() => string.Concat(host.BoardCells().Select(c => c.letter).OrderBy(c => c));
 
@@ -58,7 +23,7 @@ public class HintTests : GameTest
         var screen = LaunchLevel().Do("show");
         Assert.Contains("buttons: coin back shuffle(2) topHelp(2) tournamentPoints", screen);
         // Before level 2 a bonus word is no word.
-        Solve("PINK");
+        Uncover("PINK");
         Assert.Contains("swiped: PIN (wrong)", host.Do(SwipeFor("PIN")));
         Assert.Empty(host.Get<WordsPotMenu>().wordsPot_script.wordsPot.foundedWords_Level);
 
@@ -109,7 +74,7 @@ public class HintTests : GameTest
     [Fact]
     public void BottomHelpHighlightsOneMoreTileOfASpellableWord()
     {
-        LaunchAt(2);
+        LaunchAt(2, 2);
         var cells = Board.visibleWords[0].visibleCells;
         host.Do("click HelpButtonManager.Button_help 2");
         var screen = host.Do("click HelpButtonManager.Button_help 2");
@@ -151,7 +116,7 @@ public class HintTests : GameTest
         PlayerPrefs.SetInt("foundedCount_current", 4);
         host.Do("click MsgMenu.Actication_controller");
         host.Do("click start/BasicButtons.Button_goNextMenu");
-        Solve("PINK");
+        Uncover("PINK");
 
         // The letters fly to the pot button.
         host.Settle = 0;

@@ -5,46 +5,6 @@ using Xunit;
 
 public class LevelTests : GameTest
 {
-    /// <summary>Starts the game at a level the player reached before, and presses play.</summary>
-    GameHost LaunchAt(int current, int last)
-    {
-        Launch();
-        StartManager.levelNum_current = current;
-        StartManager.levelNum_last = last;
-        host.Do("click MsgMenu.Actication_controller");
-        host.Do("click start/BasicButtons.Button_goNextMenu");
-        return host;
-    }
-
-    /// <summary>The swipe that spells the word along a straight run of tiles, or null.</summary>
-    string SwipeFor(string word)
-    {
-        var cells = host.BoardCells();
-        int top = cells.Max(c => c.row);
-        foreach (var start in cells.Where(c => c.letter == word[0]))
-            foreach (var (dir, dr, dc) in new[] { ("right", 0, 1), ("left", 0, -1), ("up", 1, 0), ("down", -1, 0) })
-                if (Enumerable.Range(0, word.Length).All(k => cells.Any(c => c.row == start.row + dr * k && c.col == start.col + dc * k && c.letter == word[k])))
-                    return $"swipe {top - start.row} {start.col} {dir} {word}";
-        return null;
-    }
-
-    /// <summary>Swipes the words in whatever order the board lets them be spelled; returns the last screen.</summary>
-    string Solve(params string[] words)
-    {
-        var todo = words.ToList();
-        string screen = null;
-        while (todo.Count > 0)
-        {
-            var word = todo.First(w => SwipeFor(w) != null);
-            screen = host.Do(SwipeFor(word));
-            Assert.Contains("swiped: " + word + " (correct)", screen);
-            todo.Remove(word);
-        }
-        return screen;
-    }
-
-    static string[] Lines(string screen, string start) => screen.Split('\n').Where(l => l.StartsWith(start)).ToArray();
-
     static string Board(string screen) => string.Join("\n", screen.Split('\n').SkipWhile(l => !l.StartsWith("board:")).TakeWhile(l => l.StartsWith("board:") || l.StartsWith("  ")));
 
     int TournamentPoints() => host.Get<StackBoardController>().addTournamentPointsEvent.tournamentDataSource.myPoints;

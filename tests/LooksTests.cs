@@ -1,50 +1,19 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class LooksTests : GameTest
 {
-    /// <summary>The server's remote config for the next launches: remote_key -> JSON object.</summary>
-    void Remote(string json)
-    {
-        Directory.CreateDirectory(dataDir);
-        var file = Path.Combine(dataDir, "remote.json");
-        File.WriteAllText(file, json);
-        Environment.SetEnvironmentVariable("REMOTE_CONFIG", file);
-    }
-
     static string Tournament(DateTime start, int minutes) =>
         "{\"tournament\": {\"durationInMinutes\": " + minutes + ", \"startDateTime\": \"" + start.ToString("s") + "\"}}";
-
-    /// <summary>Finds the level's words on the board, as a player reads them, and swipes them; returns the last screen.</summary>
-    string SolveLevel()
-    {
-        var words = Level.Instance.stackWords.ToList();
-        string screen = "";
-        while (words.Count > 0)
-        {
-            var cells = host.BoardCells();
-            int top = cells.Max(c => c.row);
-            var (word, swipe) = (from w in words
-                                 from s in cells
-                                 from d in new[] { ("right", 0, 1), ("up", 1, 0), ("down", -1, 0) }
-                                 where Enumerable.Range(0, w.Length).All(k => cells.Any(c => c.row == s.row + d.Item2 * k && c.col == s.col + d.Item3 * k && c.letter == w[k]))
-                                 select (w, $"swipe {top - s.row} {s.col} {d.Item1} {w}")).First();
-            screen = host.Do(swipe);
-            Assert.Contains("swiped: " + word + " (correct)", screen);
-            words.Remove(word);
-        }
-        return screen;
-    }
 
     /// <summary>Level 1 solved, level 2 open: back on the main menu.</summary>
     void ReachLevelTwo()
     {
         LaunchLevel();
-        SolveLevel();
+        Solve();
         host.Do("click GameManager.Button_NextLevel");
         host.Do("click ButtonManager.BackMenu");
     }
@@ -98,8 +67,7 @@ public class LooksTests : GameTest
     public void TournamentStartDialogShowsTitleLevelAndCountdown()
     {
         Remote(Tournament(DateTime.Now.AddMinutes(-30), 90));
-        Launch();
-        host.Do("click MsgMenu.Actication_controller");
+        LaunchMain();
         var screen = host.Do("click tournamentMain/BasicButtons.Button_goNextMenu");
         Assert.Matches(@"TournamentStart: Level 1 \| Weekly tournament \| (00:59:\d\d|01:00:00) \| Solve levels to earn points", screen);
         Assert.Contains("level: Level 1 | Colors", host.Do("click StartLevel/TournamentStartDialogManager.OnStartLevelBtn"));
@@ -112,7 +80,7 @@ public class LooksTests : GameTest
         var start = DateTime.Now.AddMinutes(-10);
         Remote(Tournament(start, 60));
         LaunchLevel();
-        SolveLevel();
+        Solve();
 
         Remote(Tournament(start, 5));
         host = GameHost.Start(dataDir);
@@ -141,8 +109,7 @@ public class LooksTests : GameTest
     public void ToastShowsItsTextWithThePlaceholderFilledForFiveSeconds()
     {
         Remote("{\"dailyGame\": {\"lockLevel\": 5}}");
-        Launch();
-        host.Do("click MsgMenu.Actication_controller");
+        LaunchMain();
         Assert.Contains("toast: Daily puzzle opens at level 5\n", host.Do("click DailyGameBtn.Button_StartDaily"));
         Assert.Contains("toast: Daily puzzle opens at level 5\n", host.Do("wait 2.3"));
         Assert.DoesNotContain("toast:", host.Do("wait 0.4"));
@@ -151,8 +118,7 @@ public class LooksTests : GameTest
     [Fact]
     public void LevelFeedbackPlaysSoundsAndLaysOutTheCongratulationLetters()
     {
-        Launch();
-        host.Do("click MsgMenu.Actication_controller");
+        LaunchMain();
         Assert.Contains("sounds: game_subjectPresent\n", host.Do("click start/BasicButtons.Button_goNextMenu"));
         // Two letters are never a word of the level.
         var row = string.Concat(host.BoardCells().Where(c => c.row == 0).OrderBy(c => c.col).Take(2).Select(c => c.letter));
@@ -164,7 +130,7 @@ public class LooksTests : GameTest
         Assert.Equal(3, heard.Count);
         Assert.True(heard[0] >= AudioManager.ItemEnum.game_select1 && heard[0] + 1 == heard[1] && heard[1] <= AudioManager.ItemEnum.game_select10);
         Assert.Equal(AudioManager.ItemEnum.game_wordWrong, heard[2]);
-        var screen = SolveLevel();
+        var screen = Solve();
         Assert.Contains("sounds: game_wordRight changeLevel\n", screen);
         // Centred on x = 0, as far apart as the scene's first two slots.
         Assert.Contains("congrat: G@-180 R@-90 E@0 A@90 T@180\n", screen);

@@ -5,19 +5,12 @@ using Xunit;
 
 public class ServiceTests : GameTest
 {
-    void RemoteConfig(string json)
-    {
-        string file = Path.Combine(Directory.CreateDirectory(dataDir).FullName, "remote.json");
-        File.WriteAllText(file, json.Replace('\'', '"'));
-        Environment.SetEnvironmentVariable("REMOTE_CONFIG", file);
-    }
-
     string FileUrl(string name) => new Uri(Path.Combine(dataDir, name)).AbsoluteUri;
 
     [Fact]
     public void RemoteConfigFileChangesPricesAndAdLimit_NoFileKeepsDefaults()
     {
-        RemoteConfig("{'helpButton': {'shuffle_Coin': 7, 'shuffle_Count': 0}, 'ad': {'adPerDay': 0, 'rewardCoin': 55}}");
+        Remote("{'helpButton': {'shuffle_Coin': 7, 'shuffle_Count': 0}, 'ad': {'adPerDay': 0, 'rewardCoin': 55}}");
         var screen = LaunchLevel().Do("show");
         Assert.Contains("shuffle($7)", screen);
 
@@ -35,7 +28,7 @@ public class ServiceTests : GameTest
     [Fact]
     public void RemoteValuesMergeOverDefaults_ArraysReplaced_BadValueKeepsDefaults()
     {
-        RemoteConfig("{'helpButton': {'shuffle_Coin': 9, 'instagramStickers': [{'language': 'Persian', 'url': 'x'}]},"
+        Remote("{'helpButton': {'shuffle_Coin': 9, 'instagramStickers': [{'language': 'Persian', 'url': 'x'}]},"
             + " 'ad': {'rewardCoin': 55, 'adPerDay': 'many'}, 'invite': 'not json'}");
         Launch();
         var help = host.Get<HelpButtonManager>().helpButton_data;
@@ -49,7 +42,7 @@ public class ServiceTests : GameTest
     [Fact]
     public void PushRewardShowsItsTexts_ClosingGrantsCoinsAndOpensUrl_EmptyShowsNothing()
     {
-        Launch().Do("click MsgMenu.Actication_controller");
+        LaunchMain();
         var screen = host.Do("push title=Push_Title content=Push_Content coin=30 url=https://example.com/news");
         Assert.Contains("== pushReward ==  coins 250", screen);
         Assert.Contains("Msg: Gift | A gift for you | Collect | 30 coins", screen);
@@ -80,10 +73,9 @@ public class ServiceTests : GameTest
     [Fact]
     public void InviteMenuSharesCodeAndLink_EnterCodeSendsItToTheServer()
     {
-        RemoteConfig("{'invite': {'btnLevel': 1}}");
-        Launch();
+        Remote("{'invite': {'btnLevel': 1}}");
         // The first-time code prompt closed empty sends nothing.
-        host.Do("click MsgMenu.Actication_controller");
+        LaunchMain();
         Assert.Equal("", Log("playfab.log"));
 
         var code = PlayfabManager.instance.uuid;
@@ -101,8 +93,8 @@ public class ServiceTests : GameTest
     [Fact]
     public void PersianInviteShareAndCodePromptReadInOrder()
     {
-        RemoteConfig("{'invite': {'btnLevel': 1}}");
-        Launch().Do("click MsgMenu.Actication_controller");
+        Remote("{'invite': {'btnLevel': 1}}");
+        LaunchMain();
         I2.Loc.LocalizationManager.CurrentLanguage = "Persian";
         host.Do("click invite/BasicButtons.Button_goNextMenu");
         host.Do("click InviteManager.Button_SendInvite");
@@ -115,7 +107,7 @@ public class ServiceTests : GameTest
     [Fact]
     public void InviteRewardShowsAtStartAndClosingGrantsItOnce_InviteButtonHiddenBelowItsLevel()
     {
-        var screen = Launch().Do("click MsgMenu.Actication_controller");
+        var screen = LaunchMain();
         Assert.DoesNotContain(" invite ", screen);
         host.Get<MsgMenu>().Msg_SetInviteReward(30);
         host.Get<MsgMenu>().Msg_SetInviteReward(20);
@@ -127,7 +119,7 @@ public class ServiceTests : GameTest
     }
 
     void InstagramConfig(string englishUrl) =>
-        RemoteConfig("{'helpButton': {'isInstagramBtnAlwaysShow': true, 'instagramStickers': [{'language': 'Persian', 'url': '"
+        Remote("{'helpButton': {'isInstagramBtnAlwaysShow': true, 'instagramStickers': [{'language': 'Persian', 'url': '"
             + FileUrl("none.png") + "'}, {'language': 'English', 'url': '" + englishUrl + "'}]},"
             + " 'gameplay': {'tutorialLevel_instagram': 1, 'helpWord_maxLevel': 0}}");
 

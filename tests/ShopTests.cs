@@ -5,30 +5,16 @@ using Xunit;
 
 public class ShopTests : GameTest
 {
-    GameHost OpenShop()
-    {
-        Launch();
-        host.Do("click MsgMenu.Actication_controller");
-        return host;
-    }
-
     int[] Helps()
     {
         var help = host.Get<HelpButtonManager>();
         return new[] { help.helpShuffle_count, help.helpTop_count, help.helpBottom_count };
     }
 
-    void RemoteConfig(string json)
-    {
-        string file = Path.Combine(Directory.CreateDirectory(dataDir).FullName, "remote.json");
-        File.WriteAllText(file, json);
-        Environment.SetEnvironmentVariable("REMOTE_CONFIG", file);
-    }
-
     [Fact]
     public void ShopListsPacksAndAnUnpaidPurchaseGrantsNothing()
     {
-        OpenShop();
+        LaunchMain();
         var helps = Helps();
         var screen = host.Do("click coin/BasicButtons.Button_goNextMenu");
         Assert.Contains("Shop: $ 19000 | Small pack | 200 | $ 49000 | Medium pack | 700 | $ 99000 | Big pack | 1500 | 3 | 3 | 3", screen);
@@ -45,7 +31,7 @@ public class ShopTests : GameTest
     [Fact]
     public void PaidPackGrantsCoinsAndHelpsOnceAndIsLogged()
     {
-        OpenShop();
+        LaunchMain();
         var helps = Helps();
         host.Do("click coin/BasicButtons.Button_goNextMenu");
         Store.TestPayNextPurchase();
@@ -64,7 +50,7 @@ public class ShopTests : GameTest
     [Fact]
     public void GlobalStoreShowsAndLogsGlobalPrices()
     {
-        OpenShop();
+        LaunchMain();
         host.Get<ShopManager>().store_data.isNativeShow = false;
         var screen = host.Do("click coin/BasicButtons.Button_goNextMenu");
         Assert.Contains("Small pack | $0.99 | 200", screen);
@@ -79,7 +65,7 @@ public class ShopTests : GameTest
     [Fact]
     public void EarlyPackOpensAtSecondLaunchAndOnceBoughtLeavesTheShop()
     {
-        OpenShop();
+        LaunchMain();
         var screen = Launch().Do("show");
         Assert.Contains("== specialPackage ==", screen);
         Assert.Matches(@"SpecialPackage: \$ 29000 \| Starter pack \| 500 \| 2 \| 2 \| 2 \| Ends in :  1 d 23 h 59 m \d+ s", screen);
@@ -98,7 +84,7 @@ public class ShopTests : GameTest
     [Fact]
     public void BoughtSpecialPackIsNotOfferedEvenWhenShownEachLaunch()
     {
-        OpenShop();
+        LaunchMain();
         Launch();
         Store.TestPayNextPurchase();
         host.Do("click SpecialPackageBtn.Button_ShopPack");
@@ -108,7 +94,7 @@ public class ShopTests : GameTest
 
         // Offered each launch, the special pack is looked up as bought: no pop-up, no error.
         var data = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources/RemoteConfig/SpecialPackage_RemoteConfigData.json"));
-        RemoteConfig(data.Replace("\"remote_key\": \"specialPackage\", \"remoteObject\"", "\"specialPackage\"")
+        Remote(data.Replace("\"remote_key\": \"specialPackage\", \"remoteObject\"", "\"specialPackage\"")
             .Replace("\"activeSpecialPack_EachAppOpen\": false", "\"activeSpecialPack_EachAppOpen\": true"));
         var screen = Launch().Do("show");
         Assert.Contains("== main ==", screen);
@@ -118,7 +104,7 @@ public class ShopTests : GameTest
     [Fact]
     public void VideoAfterShopGrantsItsCoins()
     {
-        OpenShop();
+        LaunchMain();
         host.Do("click coin/BasicButtons.Button_goNextMenu");
         var screen = host.Do("click back/ButtonManager.BackMenu");
         Assert.Contains("AfterShop: Watch a video for free coins | +20", screen);
@@ -132,15 +118,15 @@ public class ShopTests : GameTest
     [Fact]
     public void VideosPastTheDailyLimitGrantNothing()
     {
-        RemoteConfig("{\"ad\": {\"rewardCoin\": 30, \"adPerDay\": 2}}");
-        OpenShop();
+        Remote("{\"ad\": {\"rewardCoin\": 30, \"adPerDay\": 2}}");
+        LaunchMain();
         host.Do("click coin/BasicButtons.Button_goNextMenu");
         host.Do("click back/ButtonManager.BackMenu");
         host.Do("click AfterShop.Button_ShowAd");
         Assert.Contains("coins 310", host.Do("click AfterShop.Button_ShowAd"));
 
         // The count is kept: a new launch the same day is still at the limit.
-        OpenShop();
+        LaunchMain();
         host.Do("click coin/BasicButtons.Button_goNextMenu");
         host.Do("click back/ButtonManager.BackMenu");
         var screen = host.Do("click AfterShop.Button_ShowAd");

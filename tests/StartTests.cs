@@ -14,7 +14,7 @@ public class StartTests : GameTest
         Assert.Contains("== game ==", screen);
         Assert.Contains("level: Level 1 | Colors", screen);
         // Every slot is still hidden.
-        var slots = screen.Split('\n').Where(l => l.StartsWith("slots: ")).ToList();
+        var slots = Lines(screen, "slots: ");
         Assert.NotEmpty(slots);
         Assert.All(slots, l => Assert.Matches("^slots: [_ ]+$", l));
         // The board holds exactly the letters of the level's words.

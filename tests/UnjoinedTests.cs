@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using Deema;
@@ -122,12 +121,9 @@ public class UnjoinedTests : GameTest
     [Fact]
     public void RemoteDataReadsFreeCoinsAndShop()
     {
-        var file = Path.Combine(dataDir, "remote.json");
-        Directory.CreateDirectory(dataDir);
         // The last pack lacks its count.
         var shop = string.Join(",", Enumerable.Range(1, 7).SelectMany(i => new[] { $"\"name{i}\":\"p{i}\"", $"\"cost{i}\":\"{i}50\"", $"\"count{i}\":\"{i}1\"" }).SkipLast(1));
-        File.WriteAllText(file, "{\"freeCoins\":{\"insta\":\"150\",\"telegram\":\"2\",\"game1\":\"3\",\"star\":\"4\"},\"shop\":{" + shop + "}}");
-        Environment.SetEnvironmentVariable("REMOTE_CONFIG", file);
+        Remote("{\"freeCoins\":{\"insta\":\"150\",\"telegram\":\"2\",\"game1\":\"3\",\"star\":\"4\"},\"shop\":{" + shop + "}}");
         Launch();
         var data = Panel("RemoteData").AddComponent<RemoteData>();
 
