@@ -38,8 +38,12 @@ public class ButtonManager : MonoBehaviour
         RestartButtons(nextMenu);
         AudioChange_mainMusic(nextMenu);
 
-        // Remembers the menu before the current one, so afterShop can skip back past the shop.
-        savedMenu_forAfterShop = lastMenu;
+        // Remembers the menu the shop was opened from, so afterShop can skip back past the shop.
+        // Reopened from afterShop, the shop keeps the first one.
+        if (nextMenu == MenuEnum.shop && currentMenu != MenuEnum.afterShop)
+        {
+            savedMenu_forAfterShop = currentMenu;
+        }
 
         lastMenu = currentMenu;
         currentMenu = nextMenu;
@@ -47,10 +51,10 @@ public class ButtonManager : MonoBehaviour
         ChangeMenu();
 
         // For example, main → shop → afterShop leaves lastMenu as main, so Back from afterShop
-        // returns to main rather than to the shop.
+        // returns to main rather than to the shop. Entered from any other menu, Back goes to main.
         if (nextMenu == MenuEnum.afterShop)
         {
-            lastMenu = savedMenu_forAfterShop;
+            lastMenu = lastMenu == MenuEnum.shop ? savedMenu_forAfterShop : MenuEnum.main;
         }
     }
 

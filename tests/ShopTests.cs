@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Billing;
 using Xunit;
 
@@ -17,7 +18,7 @@ public class ShopTests : GameTest
         LaunchMain();
         var helps = Helps();
         var screen = host.Do("click coin/BasicButtons.Button_goNextMenu");
-        Assert.Contains("Shop: $ 19000 | Small pack | 200 | $ 49000 | Medium pack | 700 | $ 99000 | Big pack | 1500 | 3 | 3 | 3", screen);
+        Assert.Contains("Shop: Toman 19000 | Small pack | 200 | Toman 49000 | Medium pack | 700 | Toman 99000 | Big pack | 1500 | 3 | 3 | 3", screen);
         Assert.DoesNotContain("Starter pack", screen);
         Assert.False(host.Get<RestorePurchasesBtnManager>().gameObject.activeSelf);
 
@@ -68,7 +69,7 @@ public class ShopTests : GameTest
         LaunchMain();
         var screen = Launch().Do("show");
         Assert.Contains("== specialPackage ==", screen);
-        Assert.Matches(@"SpecialPackage: \$ 29000 \| Starter pack \| 500 \| 2 \| 2 \| 2 \| Ends in :  1 d 23 h 59 m \d+ s", screen);
+        Assert.Matches(@"SpecialPackage: Toman 29000 \| Starter pack \| 500 \| 2 \| 2 \| 2 \| Ends in :  1 d 23 h 59 m \d+ s", screen);
 
         Store.TestPayNextPurchase();
         screen = host.Do("click SpecialPackageBtn.Button_ShopPack");
@@ -77,7 +78,7 @@ public class ShopTests : GameTest
         Assert.DoesNotContain("Starter pack", host.Do("click coin/BasicButtons.Button_goNextMenu"));
 
         // Third launch: the early pack is over, so the special pack opens once.
-        Assert.Contains("SpecialPackage: $ 59000 | Special pack", Launch().Do("show"));
+        Assert.Contains("SpecialPackage: Toman 59000 | Special pack", Launch().Do("show"));
         Assert.Contains("== main ==", Launch().Do("show"));
     }
 
@@ -99,6 +100,24 @@ public class ShopTests : GameTest
         var screen = Launch().Do("show");
         Assert.Contains("== main ==", screen);
         Assert.DoesNotContain("error", screen);
+    }
+
+    [Fact]
+    public void BackFromAfterShopLeavesItForWhereTheShopWasOpened()
+    {
+        string Go(params string[] commands) => commands.Aggregate("", (_, c) => host.Do(c));
+        const string shop = "click coin/BasicButtons.Button_goNextMenu", back = "click back/ButtonManager.BackMenu";
+        LaunchMain();
+        Assert.Contains("== afterShop ==", Go(shop, back, shop, back));
+        Assert.Contains("== main ==", Go(back));
+
+        // Second start: the special pack, its shop, and Close back into afterShop.
+        Launch();
+        Assert.Contains("== specialPackage ==", Go(shop, back, back));
+        Assert.Contains("== afterShop ==", Go("click Close/BasicButtons.Button_goBackMenu"));
+        Assert.Contains("== main ==", Go(back));
+
+        Assert.Contains("level: Level 1", Go("click start/BasicButtons.Button_goNextMenu", shop, back, back));
     }
 
     [Fact]
