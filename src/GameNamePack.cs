@@ -12,7 +12,7 @@ public class GameNamePack : MonoBehaviour
     private int rtlFactor = 1;
 
     /// <summary>
-    /// These counters are never reset. ShowName is only called from Start.
+    /// These counters start again at each ShowName: at Start and on every language change.
     /// </summary>
     private int xFactor;
     private int yFactor;
@@ -30,12 +30,20 @@ public class GameNamePack : MonoBehaviour
     private void Start()
     {
         ShowName();
+        // The title follows a language change, as the localized texts do.
+        LocalizationManager.OnLocalizeEvent += ShowName;
+    }
+
+    private void OnDestroy()
+    {
+        LocalizationManager.OnLocalizeEvent -= ShowName;
     }
 
 
     private void ShowName()
     {
         string gameName = gameName_string.ToString();
+        xFactor = yFactor = cellIndex = 0;
 
         // This must run before the loop, because it sets the rtlFactor that SetInfo uses.
         float startXPos = SetStartXPos(gameName);

@@ -39,7 +39,10 @@ public class LevelHolder : ScriptableObject
     public void SetCurrentLevel(int index, LevelType type)
     {
         levelType = type;
-        levelNum_last = type == LevelType.normal ? StartManager.levelNum_last : index;
+        // The normal level being played is the last reached one when the numbers agree; index is
+        // then its number, wrapped past the end of the sheet as StartManager.SetLevel wraps it.
+        levelNum_last = type != LevelType.normal || StartManager.levelNum_current == StartManager.levelNum_last
+            ? index : StartManager.levelNum_last;
         currentLevel.LoadLevelData(index, type);
     }
 

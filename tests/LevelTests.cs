@@ -85,6 +85,22 @@ public class LevelTests : GameTest
     }
 
     [Fact]
+    public void LevelPastTheSheetResumesLikeAnyOther()
+    {
+        // Four levels in the sheet: the fifth is the first one again.
+        LaunchAt(5, 5);
+        var found = Solve("RED");
+        Assert.Contains("level: Level 1 | Colors", found);
+        Assert.Contains(Lines(found, "slots: "), l => l.Split(' ').Contains("RED"));
+        Launch();
+        host.Do("click MsgMenu.Actication_controller");
+        host.Do("click Close/BasicButtons.Button_goBackMenu");
+        var after = host.Do("click start/BasicButtons.Button_goNextMenu");
+        Assert.Equal(Lines(found, "slots: "), Lines(after, "slots: "));
+        Assert.Equal(Board(found), Board(after));
+    }
+
+    [Fact]
     public void SentenceLevelFillsItsBlanks()
     {
         var screen = LaunchAt(3, 3).Do("show");

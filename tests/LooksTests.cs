@@ -53,13 +53,17 @@ public class LooksTests : GameTest
         Assert.Contains("Language: English | 2 | Persian | 1", host.Do("click language/BasicButtons.Button_goNextMenu"));
         host.Do("click Persian/LanguageBtn.Button_SelectLanguage");
         // Right to left: texts shown reversed, the level number before the word.
-        Assert.Contains("daily: هنازور یامعم", host.Do("click ButtonManager.BackMenu"));
+        var screen = host.Do("click ButtonManager.BackMenu");
+        Assert.Contains("daily: هنازور یامعم", screen);
+        Assert.Contains("title: هملک / نیچ", screen);
         Assert.Contains("level: 1 هلحرم | اه‌گنر", host.Do("click start/BasicButtons.Button_goNextMenu"));
         host.Do("click ButtonManager.BackMenu");
         host.Do("click setting/BasicButtons.Button_goNextMenu");
         Assert.Contains("Language: یسیلگنا | 2 | یسراف | 1", host.Do("click language/BasicButtons.Button_goNextMenu"));
         host.Do("click English/LanguageBtn.Button_SelectLanguage");
-        Assert.Contains("daily: Daily puzzle", host.Do("click ButtonManager.BackMenu"));
+        screen = host.Do("click ButtonManager.BackMenu");
+        Assert.Contains("daily: Daily puzzle", screen);
+        Assert.Contains("title: WORD / STACK", screen);
         Assert.Contains("level: Level 2 | Animals", host.Do("click start/BasicButtons.Button_goNextMenu"));
     }
 
