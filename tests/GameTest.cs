@@ -93,6 +93,7 @@ public abstract class GameTest : IDisposable
     public void Dispose()
     {
         Environment.SetEnvironmentVariable("REMOTE_CONFIG", null);
+        Environment.SetEnvironmentVariable("GAME_SERVER", null);
         try { Directory.Delete(dataDir, true); } catch (IOException) { }
     }
 }

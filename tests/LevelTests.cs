@@ -89,9 +89,10 @@ public class LevelTests : GameTest
     {
         // Four levels in the sheet: the fifth is the first one again.
         LaunchAt(5, 5);
-        var found = Solve("RED");
+        string word = new[] { "RED", "BLUE", "PINK", "GREEN" }.First(w => SwipeFor(w) != null);
+        var found = Solve(word);
         Assert.Contains("level: Level 1 | Colors", found);
-        Assert.Contains(Lines(found, "slots: "), l => l.Split(' ').Contains("RED"));
+        Assert.Contains(Lines(found, "slots: "), l => l.Split(' ').Contains(word));
         Launch();
         host.Do("click MsgMenu.Actication_controller");
         host.Do("click Close/BasicButtons.Button_goBackMenu");

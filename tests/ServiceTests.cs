@@ -87,7 +87,28 @@ public class ServiceTests : GameTest
         Assert.Contains("Msg: Invite code", host.Do("click InviteManager.Button_OpenCode"));
         host.Do("type ab12cd");
         Assert.Contains("== invite ==", host.Do("click MsgMenu.Actication_controller"));
-        Assert.Equal("PlayFab: UsingCode AB12CD\n", Log("playfab.log"));
+        Assert.Equal("PlayFab: UsingCode AB12CD refused\n", Log("playfab.log"));
+    }
+
+    [Fact]
+    public void FriendsCodePaysBothPlayersOnceAndAnUnknownCodeNothing()
+    {
+        // Two players on one server file: A on this data folder, B on one inside it.
+        Environment.SetEnvironmentVariable("GAME_SERVER", Path.Combine(Directory.CreateDirectory(dataDir).FullName, "server.json"));
+        Launch();
+        string code = PlayfabManager.instance.uuid;
+        host.Do("type QQQQ22");
+        Assert.Contains("== main ==  coins 250\n", host.Do("click MsgMenu.Actication_controller"));
+        Assert.Contains("UsingCode QQQQ22 refused", Log("playfab.log"));
+
+        host = GameHost.Start(Path.Combine(dataDir, "b"));
+        host.Do("type " + code);
+        Assert.Contains("== main ==  coins 350", host.Do("click MsgMenu.Actication_controller"));
+
+        Assert.Contains("Msg: Invite reward", Launch().Do("show"));
+        Assert.Contains("coins 350", host.Do("click MsgMenu.Actication_controller"));
+        Assert.DoesNotContain("Invite reward", Launch().Do("show"));
+        Assert.Contains("coins 350", host.Do("show"));
     }
 
     [Fact]
