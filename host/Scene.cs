@@ -119,6 +119,19 @@ public partial class GameHost
         var startLevel = Obj("StartLevel", tStart);
         Click(startLevel, tStart, "OnStartLevelBtn");
         Click(startLevel, Next(startLevel, MenuEnum.gameStart), "Button_goNextMenu");
+        var wheel = Make<LuckyWheel>("LuckyWheel", canvas, false);
+        Label("title", wheel.transform, "UISheet/LuckyWheel_title");
+        var spin = Obj("Spin", wheel);
+        Label("text", spin.transform, "UISheet/LuckyWheel_spin");
+        Click(spin, wheel, "Button_Spin");
+        wheel.slices = new List<LuckyWheel.SliceClass>
+        {
+            new LuckyWheel.SliceClass { rewardType = DailyReward.RewardEnum.coin, amount = 50 },
+            new LuckyWheel.SliceClass { rewardType = DailyReward.RewardEnum.coin, amount = 100 },
+            new LuckyWheel.SliceClass { rewardType = DailyReward.RewardEnum.shuffle, amount = 1 },
+            new LuckyWheel.SliceClass { rewardType = DailyReward.RewardEnum.topHelp, amount = 1 },
+            new LuckyWheel.SliceClass { rewardType = DailyReward.RewardEnum.bottomHelp, amount = 1 }
+        };
         var tReward = Make<TournamentRewardDialogManager>("TournamentReward", canvas, false);
         Click(Obj("Collect", tReward), tReward, "OnCollectBtn");
 
@@ -149,7 +162,7 @@ public partial class GameHost
             (MenuEnum.rateUs, rate.gameObject, new buttonEnum[0]),
             (MenuEnum.specialPackage, special.gameObject, new[] { buttonEnum.coin }),
             (MenuEnum.themeOffer, null, new[] { buttonEnum.back }),
-            (MenuEnum.luckyWheel, null, new[] { buttonEnum.back, buttonEnum.coin }),
+            (MenuEnum.luckyWheel, wheel.gameObject, new[] { buttonEnum.back, buttonEnum.coin }),
             (MenuEnum.gameEndDaily, g, new[] { buttonEnum.coin }),
             (MenuEnum.tournament, null, new[] { buttonEnum.back }),
             (MenuEnum.newTournamentAlert, null, new[] { buttonEnum.back }),

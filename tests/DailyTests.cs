@@ -55,6 +55,23 @@ public class DailyTests : GameTest
         Assert.Contains("daily: Daily reward", screen);
         Assert.Contains("== luckyWheel ==", host.Do("click DailyGameBtn.Button_StartDaily"));
 
+        // One spin grants one slice and ends the round: the button shows the countdown.
+        var help = host.Get<HelpButtonManager>();
+        int Stock() => PlayerPrefs.GetInt("coin", 250) + help.helpShuffle_count + help.helpTop_count + help.helpBottom_count;
+        int stock = Stock();
+        screen = host.Do("click LuckyWheel.Button_Spin");
+        Assert.Matches(@"LuckyWheel: Lucky wheel \| Spin \| ((50|100) coins|1 (shuffle|letter hint|word hint))\n", screen);
+        Assert.True(Stock() > stock);
+        screen = host.Do("click back/ButtonManager.BackMenu");
+        Assert.Matches(@"daily: 50 \| 23:59:\d\d\n", screen);
+
+        // The W key opens the wheel again: nothing more to win.
+        stock = Stock();
+        host.Do("key W");
+        screen = host.Do("click LuckyWheel.Button_Spin");
+        Assert.Contains("LuckyWheel: Lucky wheel | Spin\n", screen);
+        Assert.Equal(stock, Stock());
+
         // The normal level is where it was, with its found word.
         host.Do("click back/ButtonManager.BackMenu");
         screen = host.Do("click start/BasicButtons.Button_goNextMenu");
