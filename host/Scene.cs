@@ -107,7 +107,16 @@ public partial class GameHost
         var msg = BuildMsgMenu(canvas);
         var language = Make<LanguageMenu>("Language", canvas, false);
         var rate = Make<RateUs>("RateUs", canvas, false);
-        Back(Obj("Close", rate));
+        Label("text", rate.transform, "UISheet/RateUs_text");
+        rate.stars_text = Make<RTLTextMeshPro>("stars", rate.transform);
+        for (int i = 1; i <= 5; i++)
+            Click(Obj("Star" + i, rate), rate, "Button_Star", i);
+        var rateButton = Obj("Rate", rate);
+        Label("text", rateButton.transform, "UISheet/RateUs_rate");
+        Click(rateButton, rate, "Button_Rate");
+        var rateClose = Obj("Close", rate);
+        Label("text", rateClose.transform, "UISheet/RateUs_close");
+        Back(rateClose);
         var special = Make<SpecialPackageMenu>("SpecialPackage", canvas, false);
         special.specialPackageBtn_script = SpecialButton("Pack", special.transform, true);
         Back(Obj("Close", special));

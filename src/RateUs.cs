@@ -1,12 +1,24 @@
+using Firebase.Analytics;
+using GameAnalyticsSDK;
+using RTLTMPro;
 using UnityEngine;
 
 /// <summary>
-/// Decides when the rate-us menu opens: once for each solved level listed in the remote
-/// rateLevels.
+/// The rate-us menu: opens once for each solved level listed in the remote rateLevels, asks for
+/// one to five stars and goes on to the next level when rated or closed.
 /// </summary>
 public class RateUs : MonoBehaviour
 {
     public RateUs_RemoteConfigData rateUs_data;
+    public ButtonManager buttonManager_script;
+    public RTLTextMeshPro stars_text;
+
+    private int stars;
+
+    private void OnEnable()
+    {
+        Button_Star(0);
+    }
 
     /// <summary>
     /// With isCheckOnly the answer is given without using up the offer.
@@ -29,5 +41,30 @@ public class RateUs : MonoBehaviour
         }
 
         return true;
+    }
+
+    public void Button_Star(int count)
+    {
+        stars = count;
+        stars_text.text = new string('★', stars) + new string('☆', 5 - stars);
+    }
+
+    /// <summary>
+    /// Without a star chosen the menu stays; rated, it goes back as Close does, into the next level.
+    /// </summary>
+    public void Button_Rate()
+    {
+        if (stars == 0)
+        {
+            Toast.instance.SetData(Toast.ToastEnum.rateSelectStars);
+            return;
+        }
+
+        Toast.instance.SetData(Toast.ToastEnum.rateDone);
+
+        GameAnalytics.NewDesignEvent("RateUs:" + stars);
+        FirebaseAnalytics.LogEvent("RateUs_" + stars);
+
+        buttonManager_script.BackMenu();
     }
 }

@@ -39,13 +39,20 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void RateUsComesFirstOnceAfterARateLevel()
+    public void RateUsComesFirstOnceAfterARateLevelAndTakesStars()
     {
         LaunchAt(2, 2);
         Solve("CAT", "DOG", "LION", "BEAR");
         var screen = host.Do("click GameManager.Button_NextLevel");
         Assert.Contains("== rateUs ==", screen);
-        screen = host.Do("click Close/BasicButtons.Button_goBackMenu");
+        screen = host.Do("click RateUs.Button_Rate");
+        Assert.Contains("== rateUs ==", screen);
+        Assert.Contains("toast: Select the stars", screen);
+        Assert.Contains("★★★★☆", host.Do("click RateUs.Button_Star 4"));
+        screen = host.Do("click RateUs.Button_Rate");
+        Assert.Contains("toast: Thanks for rating", screen);
+        Assert.Contains("analytics: GameAnalytics: design RateUs:4", screen);
+        Assert.Contains("analytics: Firebase: RateUs_4", screen);
         Assert.Contains("level: Level 3 | Park", screen);
         Assert.False(host.Get<RateUs>().RateUs_Availability(true));
     }
