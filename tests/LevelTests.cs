@@ -7,6 +7,15 @@ public class LevelTests : GameTest
 {
     static string Board(string screen) => string.Join("\n", screen.Split('\n').SkipWhile(l => !l.StartsWith("board:")).TakeWhile(l => l.StartsWith("board:") || l.StartsWith("  ")));
 
+    /// <summary>A new start on the same data folder, its pop-ups closed, back in the game.</summary>
+    string Relaunch()
+    {
+        Launch();
+        host.Do("click MsgMenu.Actication_controller");
+        host.Do("click Close/BasicButtons.Button_goBackMenu");
+        return host.Do("click start/BasicButtons.Button_goNextMenu");
+    }
+
     int TournamentPoints() => host.Get<StackBoardController>().addTournamentPointsEvent.tournamentDataSource.myPoints;
 
     [Fact]
@@ -78,10 +87,7 @@ public class LevelTests : GameTest
         int Shown(string screen) => Lines(screen, "slots: ").Sum(l => l.Substring(7).Count(char.IsLetter));
         Assert.Equal(Shown(found) + 1, Shown(before));
 
-        Launch();
-        host.Do("click MsgMenu.Actication_controller");
-        host.Do("click Close/BasicButtons.Button_goBackMenu");
-        var after = host.Do("click start/BasicButtons.Button_goNextMenu");
+        var after = Relaunch();
         Assert.Equal(Lines(before, "slots: "), Lines(after, "slots: "));
         Assert.Equal(Board(before), Board(after));
 
@@ -100,10 +106,7 @@ public class LevelTests : GameTest
         var found = Solve(word);
         Assert.Contains("level: Level 1 | Colors", found);
         Assert.Contains(Lines(found, "slots: "), l => l.Split(' ').Contains(word));
-        Launch();
-        host.Do("click MsgMenu.Actication_controller");
-        host.Do("click Close/BasicButtons.Button_goBackMenu");
-        var after = host.Do("click start/BasicButtons.Button_goNextMenu");
+        var after = Relaunch();
         Assert.Equal(Lines(found, "slots: "), Lines(after, "slots: "));
         Assert.Equal(Board(found), Board(after));
     }
