@@ -121,6 +121,8 @@ public partial class GameHost
         Click(startLevel, Next(startLevel, MenuEnum.gameStart), "Button_goNextMenu");
         var tReward = Make<TournamentRewardDialogManager>("TournamentReward", canvas, false);
         Click(Obj("Collect", tReward), tReward, "OnCollectBtn");
+        var tournament = Make<TournamentMenuManager>("Tournament", canvas, false);
+        tournament.rowPref = Make<RTLTextMeshPro>("TournamentRow", prefabs);
 
         var buttons = Obj("Buttons", canvas);
         bm.buttonList = new List<ButtonClass>();
@@ -151,7 +153,7 @@ public partial class GameHost
             (MenuEnum.themeOffer, null, new[] { buttonEnum.back }),
             (MenuEnum.luckyWheel, null, new[] { buttonEnum.back, buttonEnum.coin }),
             (MenuEnum.gameEndDaily, g, new[] { buttonEnum.coin }),
-            (MenuEnum.tournament, null, new[] { buttonEnum.back }),
+            (MenuEnum.tournament, tournament.gameObject, new[] { buttonEnum.back }),
             (MenuEnum.newTournamentAlert, null, new[] { buttonEnum.back }),
             (MenuEnum.tournamentReward, tReward.gameObject, new[] { buttonEnum.coin }),
             (MenuEnum.tournamentStart, tStart.gameObject, new[] { buttonEnum.back }),

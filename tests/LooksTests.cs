@@ -86,7 +86,9 @@ public class LooksTests : GameTest
         host = GameHost.Start(dataDir);
         // Four points: only Sara (6) is ahead of the seven players; rank 2 earns 200 coins.
         Assert.Contains("== tournamentReward ==  coins 250\nbuttons: coin\nTournamentReward: Your rank: 2 of 7 | Collect | Weekly tournament | Finished", host.Do("show"));
-        Assert.Contains("== tournament ==  coins 450", host.Do("click TournamentRewardDialogManager.OnCollectBtn"));
+        // The standings by rank: the player ahead of Reza, who has as many points.
+        Assert.Contains("== tournament ==  coins 450\nbuttons: back\nTournament: Weekly tournament | 1. Sara 6 | 2. You 4 | 3. Reza 4 | 4. Mina 3 | 5. Ali 2 | 6. Nima 1 | 7. Lea 0\n",
+            host.Do("click TournamentRewardDialogManager.OnCollectBtn"));
 
         host = GameHost.Start(dataDir);
         Assert.DoesNotContain("tournamentReward", host.Do("show"));
