@@ -143,6 +143,8 @@ public partial class GameHost
         };
         var tReward = Make<TournamentRewardDialogManager>("TournamentReward", canvas, false);
         Click(Obj("Collect", tReward), tReward, "OnCollectBtn");
+        var tournament = Make<TournamentMenuManager>("Tournament", canvas, false);
+        tournament.rowPref = Make<RTLTextMeshPro>("TournamentRow", prefabs);
 
         var buttons = Obj("Buttons", canvas);
         bm.buttonList = new List<ButtonClass>();
@@ -173,7 +175,7 @@ public partial class GameHost
             (MenuEnum.themeOffer, null, new[] { buttonEnum.back }),
             (MenuEnum.luckyWheel, wheel.gameObject, new[] { buttonEnum.back, buttonEnum.coin }),
             (MenuEnum.gameEndDaily, g, new[] { buttonEnum.coin }),
-            (MenuEnum.tournament, null, new[] { buttonEnum.back }),
+            (MenuEnum.tournament, tournament.gameObject, new[] { buttonEnum.back }),
             (MenuEnum.newTournamentAlert, null, new[] { buttonEnum.back }),
             (MenuEnum.tournamentReward, tReward.gameObject, new[] { buttonEnum.coin }),
             (MenuEnum.tournamentStart, tStart.gameObject, new[] { buttonEnum.back }),
