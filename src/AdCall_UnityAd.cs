@@ -101,8 +101,8 @@ public class AdCall_UnityAd : MonoBehaviour, IUnityAdsInitializationListener, IU
 
 
     /// <summary>
-    /// This flag only goes true on a successful load and false on a failed load. Showing an advert
-    /// does not clear it, so it can still be true after the loaded advert has been used.
+    /// This flag goes true on a successful load, and false on a failed load or when the loaded
+    /// advert is shown.
     /// </summary>
     public bool isRewardedAdReady()
     {
@@ -113,6 +113,7 @@ public class AdCall_UnityAd : MonoBehaviour, IUnityAdsInitializationListener, IU
     {
         if (isRewardedReady)
         {
+            isRewardedReady = false;
             StartCoroutine(ShowRewardedAdAsync());
             Firebase.Analytics.FirebaseAnalytics.LogEvent("RewardedAd_Impression", "AdType", "UnityAd");
             return true;
@@ -142,6 +143,7 @@ public class AdCall_UnityAd : MonoBehaviour, IUnityAdsInitializationListener, IU
     {
         if (isInterstitialReady)
         {
+            isInterstitialReady = false;
             StartCoroutine(ShowInterstitialAdAsync());
             Firebase.Analytics.FirebaseAnalytics.LogEvent("InterstitialAd_Impression", "AdType", "UnityAd");
             return true;
@@ -150,14 +152,15 @@ public class AdCall_UnityAd : MonoBehaviour, IUnityAdsInitializationListener, IU
     }
 
     /// <summary>
-    /// This waits until the completion callback sets Closed or a failure sets None. It never resets
-    /// Closed itself, so Update does not reload the interstitial after a completed show.
+    /// This waits until the completion callback sets Closed or a failure sets None, and then ends
+    /// at None so that Update loads the interstitial again.
     /// </summary>
     private IEnumerator ShowInterstitialAdAsync()
     {
         InterstitialAdState = AdState.Showing;
         Advertisement.Show(interstitialVideo, this);
         while (InterstitialAdState == AdState.Showing) yield return waitForEndOfFrame;
+        InterstitialAdState = AdState.None;
     }
 
 
@@ -184,13 +187,16 @@ public class AdCall_UnityAd : MonoBehaviour, IUnityAdsInitializationListener, IU
 
     public void OnUnityAdsFailedToLoad(string placementId, UnityAdsLoadError error, string message)
     {
+        // Back to None, so Update loads the format again.
         if (placementId == rewardedVideo_afterShop)
         {
             isRewardedReady = false;
+            RewardedAdState = AdState.None;
         }
         else if (placementId == interstitialVideo)
         {
             isInterstitialReady = false;
+            InterstitialAdState = AdState.None;
         }
     }
 

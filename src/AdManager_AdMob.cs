@@ -161,6 +161,11 @@ public class AdCall_AdMob : MonoBehaviour
     {
         if (interstitialAdStatus == AdStatus.None)
         {
+            // The used or failed one is released before its replacement.
+            if (interstitial != null)
+            {
+                interstitial.Destroy();
+            }
             interstitial = new InterstitialAd(adUnitId);
 
             interstitial.OnAdLoaded += (sender, args) =>

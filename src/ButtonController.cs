@@ -59,8 +59,15 @@ public class ButtonController : MonoBehaviour
         alphaTime_duration = isOn ? alphaTime_duration_on : alphaTime_duration_off;
 
         // A button that is already almost fully shown keeps its alpha instead of restarting the
-        // fade from 0.
+        // fade from 0; a fade-out that just began turns into a fade-in from its current alpha.
         if (isOn && parentObject != null && parentObject.activeSelf && parentCanvas.alpha > 0.95f)
+        {
+            alphaTime_start = Time.time - parentCanvas.alpha * alphaTime_duration;
+            return;
+        }
+
+        // A hidden button stays hidden instead of showing again to fade out.
+        if (!isOn && parentObject != null && !parentObject.activeSelf)
         {
             return;
         }

@@ -173,7 +173,7 @@ public class ButtonManager : MonoBehaviour
     {
         for (int i = 0; i < buttonList.Count; i++)
         {
-            buttonList[i].buttonController_script.ColorStart(basicColor);
+            buttonList[i].buttonController_script.ColorStart(buttonList[i].colorCondition == colorEnum.light ? lightColor : basicColor);
         }
     }
 

@@ -319,8 +319,8 @@ public class HelpButtonManager : MonoBehaviour
 
 
     /// <summary>
-    /// Prices are applied right away from the current data and again once the remote fetch
-    /// completes.
+    /// Prices are applied right away from the current data and again, with their texts, once the
+    /// remote fetch completes.
     /// </summary>
     public void FirstTimeCheck()
     {
@@ -333,6 +333,7 @@ public class HelpButtonManager : MonoBehaviour
             helpCoins[0] = helpButton_data.shuffle_Coin;
             helpCoins[1] = helpButton_data.topHelp_Coin;
             helpCoins[2] = helpButton_data.bottomHelp_Coin;
+            HelpButton_Start();
         });
     }
     #endregion

@@ -367,6 +367,7 @@ public class InstagramManager : MonoBehaviour
 
             isStickerDownloaded = true;
         }
+        request.Dispose();
 
 
     }

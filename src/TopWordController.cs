@@ -103,9 +103,6 @@ public class TopWordController : PooledMonobehaviour
 	/// mainWord matches acts on it.
 	/// </summary>
 	public void OnWordFounded(params object[] parameters) {
-		animatedLetters.Clear();
-		destroyedAnimatedLetters = 0;
-
 		string word = parameters[0] as string;
 		List<StackCell> touchedWord = parameters[1] as List<StackCell>;
 
@@ -119,6 +116,9 @@ public class TopWordController : PooledMonobehaviour
 		Transform parent = parameters[2] as Transform;
 
 		if (word == mainWord) {
+			animatedLetters.Clear();
+			destroyedAnimatedLetters = 0;
+
 			// This start index matches the tile order built in Create: for left-to-right text,
 			// letters[Count-1] holds the first character.
 			int letterIndex = I2Helper.IsRTL ? 0 : touchedWord.Count - 1;

@@ -98,6 +98,8 @@ public class VideoAd : MonoBehaviour
     float deltaTime;
     public void OnEnable()
     {
+        // A polling coroutine stopped by the disable never cleared the flag.
+        tryingToShow=false;
         deltaTime=0;
         updateButton();
     }
@@ -129,7 +131,7 @@ public class VideoAd : MonoBehaviour
     public void showVideoAd()
     {
         // Ignores clicks while a polling coroutine is running. The flag is cleared when an engine
-        // shows or on timeout.
+        // shows, on timeout, or when the object is enabled again.
         if(tryingToShow==true)
         return ;
         

@@ -181,6 +181,10 @@ public class WordsPotMenu : MonoBehaviour
         coinInfo_script.Coin_IncreaseSplash(transform.position, rewardCoin);
         AudioManager.instance.Item_Play(AudioManager.ItemEnum.game_podCoinPop);
 
+        // The next pot takes the tier of the new loop.
+        wordsPotInfo_currentLevel = wordsPotInfo.FindLast(x => x.loopNum <= loopNum_current);
+        foundedCount_max = wordsPotInfo_currentLevel.potMax;
+
         // Runs again with the reset count, so the bar animates down to the new fraction.
         ChangeFillAmount_circle();
     }

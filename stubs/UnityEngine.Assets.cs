@@ -310,6 +310,11 @@ namespace UnityEngine.Networking
             }
             return new UnityWebRequestAsyncOperation();
         }
+
+        public void Dispose()
+        {
+            downloadHandler = null;
+        }
     }
 
     public static class UnityWebRequestTexture

@@ -33,7 +33,12 @@ public class LevelTests : GameTest
             string.Concat(host.BoardCells().Select(c => c.letter).OrderBy(c => c)));
         Assert.DoesNotContain(host.BoardCells(), c => c.gridCell.Bottom != null && c.gridCell.Bottom.cell == null);
 
-        screen = Solve(new[] { "RED", "BLUE", "PINK", "GREEN" }.Where(w => w != word).ToArray());
+        // Each next word is found while the letters of the one before still fly: a point each all the same.
+        host.Settle = 0;
+        Solve(new[] { "RED", "BLUE", "PINK", "GREEN" }.Where(w => w != word).ToArray());
+        screen = host.Do("wait 3");
+        Assert.Equal(points + 4, TournamentPoints());
+        host.Settle = 2.5f;
         Assert.Contains("== gameEnd ==", screen);
         Assert.EndsWith("| Level 2", Lines(screen, "AfterGame: ").Single());
         Assert.Equal(2, StartManager.levelNum_last);
