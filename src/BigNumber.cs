@@ -16,6 +16,7 @@ public class BigNumber
 {
     const int MaxDecimalPoints = 3;
     const int MaxNumbers = 3;
+    const string DecimalFormat = "0.###############";
     [System.NonSerialized]
     int dPoints;
 
@@ -169,15 +170,21 @@ public class BigNumber
     public BigNumber(double value)
     {
         init();
-        // Splits the default-culture text of the double at the separator. If the text is in
-        // exponent form, such as "1E+20", BigInteger.Parse throws.
-        string tmp = value.ToString().Replace("/", ".");
+        // Splits the invariant text of the double at the separator; the format writes every
+        // digit, never the exponent form such as "1E+20".
+        string tmp = value.ToString(DecimalFormat, CultureInfo.InvariantCulture).Replace("/", ".");
 
         if (tmp.IndexOf(".") > 0)
         {
             this.bigInteger = BigInteger.Parse(tmp.Remove(tmp.IndexOf(".")));
             // Prefixing "0" turns ".25" into "0.25", so dc keeps only the fraction.
             this.dc = double.Parse("0" + tmp.Remove(0, tmp.IndexOf(".")), CultureInfo.InvariantCulture);
+            // A negative value borrows one, so dc stays in [0,1): -0.5 is -1 + 0.5.
+            if (value < 0)
+            {
+                this.bigInteger -= 1;
+                this.dc = 1 - this.dc;
+            }
         }
         else
         {
@@ -289,8 +296,7 @@ public class BigNumber
     public static explicit operator double (BigNumber value)
     {
         value.updateFromInspector();
-        // Only the integer part is converted; dc is dropped.
-        return (double)(double)value.bigInteger;
+        return (double)value.bigInteger + value.dc;
     }
 
     public static BigNumber operator ^(BigNumber left, int exponent)
@@ -315,10 +321,8 @@ public class BigNumber
     public static BigNumber operator -(BigNumber value)
     {
         value.updateFromInspector();
-        // Negates the operand in place and returns that same instance. The fraction keeps its
-        // sign.
-        value.bigInteger = -value.bigInteger;
-        return value;
+        // A new instance, 0 - value, so the operand is left as it is and the fraction is borrowed.
+        return (BigNumber)0 - value;
     }
 
     public static BigNumber operator +(BigNumber value)
@@ -372,11 +376,12 @@ public class BigNumber
         if (dc > 0)
         {
             BigNumber tmpTen = (BigNumber)10;
-            // Counts the digits after the separator in dc's text. Both "." and "/" are accepted as
-            // the separator.
-            var valueLen = dc.ToString().Substring(Math.Max(dc.ToString().IndexOf("."), dc.ToString().IndexOf("/"))).Length - 1;
+            // Counts the digits after the separator in dc's invariant text, which has no exponent
+            // form. Both "." and "/" are accepted as the separator.
+            string dcText = dc.ToString(DecimalFormat, CultureInfo.InvariantCulture);
+            var valueLen = dcText.Substring(Math.Max(dcText.IndexOf("."), dcText.IndexOf("/"))).Length - 1;
             ret.bigInteger = (bigInteger * BigInteger.Pow(tmpTen.bigInteger, valueLen));
-            ret.bigInteger += BigInteger.Parse(dc.ToString().Replace("0.", "").Replace("0/", ""));
+            ret.bigInteger += BigInteger.Parse(dcText.Replace("0.", "").Replace("0/", ""));
             ret.dPoints = valueLen;
         }
         else
@@ -557,7 +562,7 @@ public class BigNumber
             PlayerPrefs.SetString(tmpName, bigInteger.ToString());
             // The fraction is written with "." so that the invariant-culture parse in load can
             // read it back.
-            PlayerPrefs.SetString(tmpName + "_dc", dc.ToString().Replace("/", "."));
+            PlayerPrefs.SetString(tmpName + "_dc", dc.ToString(CultureInfo.InvariantCulture).Replace("/", "."));
         }
 
     }
@@ -585,15 +590,16 @@ public class BigNumber
     string ToString2(bool truncate = true, bool rounded = true)
     {
         string numbers;
-        // Values under 1000 are shown without a suffix. When rounded is false, up to three
-        // fraction digits are appended and trailing zeros are trimmed.
-        if (bigInteger < 1000)
+        // Values under 1000, and every value when rounded is false (the saved text), are shown
+        // without a suffix. When rounded is false, up to three fraction digits are appended and
+        // trailing zeros are trimmed.
+        if (bigInteger < 1000 || !rounded)
         {
           
             numbers = bigInteger.ToString();
             if (!rounded)
             {
-                numbers += "." + (Math.Truncate(dc * (int)Math.Pow(10.0, (double)MaxNumbers)) / (int)Math.Pow(10.0, (double)MaxNumbers)).ToString().Replace("0.", "").Replace("0/", "");
+                numbers += "." + (Math.Truncate(dc * (int)Math.Pow(10.0, (double)MaxNumbers)) / (int)Math.Pow(10.0, (double)MaxNumbers)).ToString(CultureInfo.InvariantCulture).Replace("0.", "").Replace("0/", "");
             }
 
 

@@ -1,5 +1,6 @@
 using I2.Loc;
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 
@@ -50,12 +51,12 @@ public class DailyGameInfo : TimerController
             // With no saved date the default lies 80 hours back, so a first launch finds the
             // cooldown already over unless hourCooldown exceeds 80.
             string date = PlayerPrefs.GetString("lastDailyGame",
-                (DateTime.Now - new TimeSpan(80,00,00)).ToString());
-            // The date is stored with DateTime.ToString and read back with Parse, both in the
-            // current culture; a culture change between save and load can make Parse throw.
-            return System.DateTime.Parse(date);
+                (DateTime.Now - new TimeSpan(80,00,00)).ToString(CultureInfo.InvariantCulture));
+            // The date is stored and read back in the invariant culture, so a change of the
+            // device's culture between save and load reads the same date.
+            return System.DateTime.Parse(date, CultureInfo.InvariantCulture);
         }
-        set { PlayerPrefs.SetString("lastDailyGame", value.ToString()); }
+        set { PlayerPrefs.SetString("lastDailyGame", value.ToString(CultureInfo.InvariantCulture)); }
     }
 
     [Header("Language")]

@@ -59,6 +59,7 @@ public static class GenericTools
                 list[k] = list[n];
                 list[n] = value;
             }
+            provider.Dispose();
         }
 
 

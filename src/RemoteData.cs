@@ -56,10 +56,10 @@ public class RemoteData : MonoBehaviour
     public Dictionary<string, object> codes = new Dictionary<string, object>
     {
         {
-            "freeCoins", " {\"isOn\":\"0\" },\r\n        { \"insta\":\"100\" },\r\n        {\"telegram\":\"200\" },\r\n        {\"game1\":\"300\" },\r\n        {\"star\":\"400\" } "
+            "freeCoins", " {\"isOn\":\"0\",\r\n        \"insta\":\"100\",\r\n        \"telegram\":\"200\",\r\n        \"game1\":\"300\",\r\n        \"star\":\"400\" } "
         },
         {
-            "shop", "\r\n{\"name1\":\"packcoin1\" },\r\n{\"cost1\":\"100\" },\r\n{\"count1\":\"101\" },\r\n\r\n{\"name2\":\"packcoin2\" },\r\n{\"cost2\":\"200\" },\r\n{\"count2\":\"201\" },\r\n\r\n{\"name2\":\"packcoin2\" },\r\n{\"cost2\":\"200\" },\r\n{\"count2\":\"201\" },\r\n\r\n{\"name3\":\"packcoin3\" },\r\n{\"cost3\":\"300\" },\r\n{\"count3\":\"301\" },\r\n\r\n{\"name4\":\"packcoin4\" },\r\n{\"cost4\":\"400\" },\r\n{\"count4\":\"401\" },\r\n\r\n{\"name5\":\"packcoin5\" },\r\n{\"cost5\":\"500\" },\r\n{\"count5\":\"501\" },\r\n\r\n{\"name6\":\"packcoin6\" },\r\n{\"cost6\":\"600\" },\r\n{\"count6\":\"601\" },\r\n\r\n{\"name7\":\"packcoin7\" },\r\n{\"cost7\":\"700\" },\r\n{\"count7\":\"701\" }\r\n "
+            "shop", "\r\n{\"name1\":\"packcoin1\",\r\n\"cost1\":\"100\",\r\n\"count1\":\"101\",\r\n\r\n\"name2\":\"packcoin2\",\r\n\"cost2\":\"200\",\r\n\"count2\":\"201\",\r\n\r\n\"name3\":\"packcoin3\",\r\n\"cost3\":\"300\",\r\n\"count3\":\"301\",\r\n\r\n\"name4\":\"packcoin4\",\r\n\"cost4\":\"400\",\r\n\"count4\":\"401\",\r\n\r\n\"name5\":\"packcoin5\",\r\n\"cost5\":\"500\",\r\n\"count5\":\"501\",\r\n\r\n\"name6\":\"packcoin6\",\r\n\"cost6\":\"600\",\r\n\"count6\":\"601\",\r\n\r\n\"name7\":\"packcoin7\",\r\n\"cost7\":\"700\",\r\n\"count7\":\"701\" }\r\n "
         }
     };
    

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -23,7 +24,7 @@ public class DailyTests : GameTest
     string FinishedRoundAgo(TimeSpan ago)
     {
         PlayerPrefs.SetInt("stage_current", 2);
-        PlayerPrefs.SetString("lastDailyGame", (DateTime.Now - ago).ToString());
+        PlayerPrefs.SetString("lastDailyGame", (DateTime.Now - ago).ToString(CultureInfo.InvariantCulture));
         return ReopenMain();
     }
 
@@ -62,7 +63,11 @@ public class DailyTests : GameTest
         screen = host.Do("click LuckyWheel.Button_Spin");
         Assert.Matches(@"LuckyWheel: Lucky wheel \| Spin \| ((50|100) coins|1 (shuffle|letter hint|word hint))\n", screen);
         Assert.True(Stock() > stock);
+        // The round's end is read back the same under another culture of the device.
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         screen = host.Do("click back/ButtonManager.BackMenu");
+        CultureInfo.CurrentCulture = culture;
         Assert.Matches(@"daily: 50 \| 23:59:\d\d\n", screen);
 
         // The W key opens the wheel again: nothing more to win.

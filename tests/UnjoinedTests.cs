@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using Deema;
@@ -121,6 +122,14 @@ public class UnjoinedTests : GameTest
     [Fact]
     public void RemoteDataReadsFreeCoinsAndShop()
     {
+        // No server: its own defaults are read.
+        Launch();
+        var defaults = Panel("RemoteData").AddComponent<RemoteData>();
+        Firebase.RemoteConfig.FirebaseRemoteConfig.SetDefaults(defaults.codes);
+        defaults.FetchEnd();
+        Assert.Equal("100", Get<Dictionary<string, object>>(defaults, "freeCoins")["insta"]);
+        Assert.Equal("701", Get<Dictionary<string, object>>(defaults, "shop")["count7"]);
+
         // The last pack lacks its count.
         var shop = string.Join(",", Enumerable.Range(1, 7).SelectMany(i => new[] { $"\"name{i}\":\"p{i}\"", $"\"cost{i}\":\"{i}50\"", $"\"count{i}\":\"{i}1\"" }).SkipLast(1));
         Remote("{\"freeCoins\":{\"insta\":\"150\",\"telegram\":\"2\",\"game1\":\"3\",\"star\":\"4\"},\"shop\":{" + shop + "}}");
@@ -151,6 +160,31 @@ public class UnjoinedTests : GameTest
 
         new BigNumber("gold").SetValue((BigNumber)1234567);
         Assert.Equal("1.23m", new BigNumber("gold").ToString());
+
+        // Negative fractions, negation, the cast to double, and the saved text.
+        Assert.True((BigNumber)(-1.5) + (BigNumber)2 == (BigNumber)"0.5");
+        var x = (BigNumber)"1.5";
+        Assert.True(-x + (BigNumber)2 == (BigNumber)"0.5");
+        Assert.Equal(1.5, (double)x);
+        var n = (BigNumber)12345;
+        n.ToString();
+        Assert.True(JsonUtility.FromJson<BigNumber>(JsonUtility.ToJson(n)) == 12345L);
+
+        // A device whose culture writes a comma.
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            var y = (BigNumber)"1.5";
+            Assert.True(y * (BigNumber)"2.5" == (BigNumber)"3.75");
+            new BigNumber("silver").SetValue(y);
+            Assert.True(new BigNumber("silver") == y);
+            Assert.True(JsonUtility.FromJson<BigNumber>(JsonUtility.ToJson(y)) == y);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]
