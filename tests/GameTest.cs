@@ -54,11 +54,11 @@ public abstract class GameTest : IDisposable
         Environment.SetEnvironmentVariable("REMOTE_CONFIG", file);
     }
 
-    /// <summary>The swipe that spells the word along a straight run of tiles, or null.</summary>
+    /// <summary>The swipe that spells the word along a straight run of tiles at rest, or null.</summary>
     protected string SwipeFor(string word)
     {
-        var cells = host.BoardCells();
-        int top = cells.Max(c => c.row);
+        var cells = host.BoardCells().Where(c => Math.Abs(c.transform.localPosition.x - c.endPosition.x) + Math.Abs(c.transform.localPosition.y - c.endPosition.y) < 0.01f).ToList();
+        int top = host.BoardCells().Max(c => c.row);
         foreach (var start in cells.Where(c => c.letter == word[0]))
             foreach (var (dir, dr, dc) in new[] { ("right", 0, 1), ("left", 0, -1), ("up", 1, 0), ("down", -1, 0) })
                 if (Enumerable.Range(0, word.Length).All(k => cells.Any(c => c.row == start.row + dr * k && c.col == start.col + dc * k && c.letter == word[k])))
@@ -73,7 +73,13 @@ public abstract class GameTest : IDisposable
         string screen = null;
         while (todo.Count > 0)
         {
-            var word = todo.First(w => SwipeFor(w) != null);
+            var word = todo.FirstOrDefault(w => SwipeFor(w) != null);
+            if (word == null)
+            {
+                // Tiles still falling: a frame later.
+                host.Do("wait 0.05");
+                continue;
+            }
             screen = host.Do(SwipeFor(word));
             Assert.Contains("swiped: " + word + " (correct)", screen);
             todo.Remove(word);

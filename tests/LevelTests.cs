@@ -34,9 +34,10 @@ public class LevelTests : GameTest
         Assert.DoesNotContain(host.BoardCells(), c => c.gridCell.Bottom != null && c.gridCell.Bottom.cell == null);
 
         // Each next word is found while the letters of the one before still fly: a point each all the same.
+        host.Get<StackBoardController>().animatedLetterPrefab.flightTime = 1.5f;
         host.Settle = 0;
         Solve(new[] { "RED", "BLUE", "PINK", "GREEN" }.Where(w => w != word).ToArray());
-        screen = host.Do("wait 3");
+        screen = host.Do("wait 4");
         Assert.Equal(points + 4, TournamentPoints());
         host.Settle = 2.5f;
         Assert.Contains("== gameEnd ==", screen);
