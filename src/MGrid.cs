@@ -72,7 +72,7 @@ public class MGrid
             // maxcol is the column before the first empty one, so columns must stay packed from
             // column 0 with no gaps; if no column is empty FindIndex gives -1 and maxcol becomes
             // -2.
-            _maxcol = System.Array.FindIndex((int[])cellCounts_v, (int x) => x == 0) - 1;
+            _maxcol = System.Array.FindIndex(cellCounts_v, (int x) => x == 0) - 1;
             return _maxcol;
         }
 
@@ -182,7 +182,7 @@ public class MGrid
         }
         float cellSize = this.cellSize(boardRectTransform);
         float remainingwidth = boardRectTransform.rect.width - (maxcol - mincol + 1) * cellSize;
-        float pureWidth = remainingwidth / 2;
+        float sideMargin = remainingwidth / 2;
 
         for (int i = minrow; i <= maxrow; ++i)
         {
@@ -190,7 +190,7 @@ public class MGrid
             for (int j = mincol; j <= maxcol; ++j)
             {
                 if (gridCells[i, j].cell != null)
-                    gridCells[i, j].cell.setSizeAndPosition(new Vector3(pureWidth + j * cellSize, i * cellSize, 0), cellSize);
+                    gridCells[i, j].cell.setSizeAndPosition(new Vector3(sideMargin + j * cellSize, i * cellSize, 0), cellSize);
             }
         }
     }
@@ -198,7 +198,7 @@ public class MGrid
     {
         float cellSize = this.cellSize(boardRectTransform);
         float remainingwidth = boardRectTransform.rect.width - (maxcol - mincol + 1) * cellSize;
-        float pureWidth = remainingwidth / 2;
+        float sideMargin = remainingwidth / 2;
         float delay = 0;
         for (int i = minrow; i <= maxrow; ++i)
         {
@@ -206,7 +206,7 @@ public class MGrid
             {
                 if (gridCells[i, j].cell != null)
                 {
-                    gridCells[i, j].cell.setSizeAndPosition(new Vector3(pureWidth + j * cellSize, i * cellSize, 0), cellSize, true, delay);
+                    gridCells[i, j].cell.setSizeAndPosition(new Vector3(sideMargin + j * cellSize, i * cellSize, 0), cellSize, true, delay);
                     // Roughly three tiles in four add 0.04s to the delay, so tiles pop in at a
                     // slightly irregular pace.
                     delay += (UnityEngine.Random.Range(0, 100) > 25 ? 1 : 0) * 0.04f;
@@ -258,10 +258,10 @@ public class MGrid
             }
             else
             {
-                // l is the number of occupied columns, so only words that fit across the current
+                // usedColumns is the number of occupied columns, so only words that fit across the current
                 // width are preferred.
-                int l = System.Array.FindIndex((int[])cellCounts_v, (int x) => x == 0);
-                List<pair> nPairs = sortedWord.FindAll((pair x) => x.length <= l);
+                int usedColumns = System.Array.FindIndex(cellCounts_v, (int x) => x == 0);
+                List<pair> nPairs = sortedWord.FindAll((pair x) => x.length <= usedColumns);
                 if (nPairs.Count > 0)
                 {
                     int rnd = UnityEngine.Random.Range(0, nPairs.Count);
@@ -281,13 +281,13 @@ public class MGrid
 
             if (wordsCount > 0)
             {
-                List<StackCell> gridCells = new List<StackCell>();
-                List<int> ws = new List<int>();
-                var moves = calcWordMoves(word, ref gridCells, ref ws);
+                List<StackCell> moveCells = new List<StackCell>();
+                List<int> weights = new List<int>();
+                var moves = calcWordMoves(word, ref moveCells, ref weights);
                 List<int> props = new List<int>();
                 for (int i = 0; i < moves.Count; i++)
                 {
-                    props.Add(ws[i]);
+                    props.Add(weights[i]);
                 }
 
                 float sum = props.Sum();
@@ -303,23 +303,23 @@ public class MGrid
                 }
 
                 int r = UnityEngine.Random.Range(0, 100);
-                WordMove m2 = WordMove.Horizontal;
-                StackCell m3 = null;
+                WordMove chosenMove = WordMove.Horizontal;
+                StackCell chosenCell = null;
                 for (int i = 0; i < moves.Count; i++)
                 {
                     if (r < props[i])
                     {
-                        m2 = moves[i];
-                        m3 = gridCells[i];
+                        chosenMove = moves[i];
+                        chosenCell = moveCells[i];
                         break;
                     }
                 }
 
                 // If no bucket matches, the result falls back to Horizontal with a null cell.
-                if (m2 == WordMove.Horizontal)
-                    AddHorizontalWord(word, m3);
+                if (chosenMove == WordMove.Horizontal)
+                    AddHorizontalWord(word, chosenCell);
                 else
-                    AddVerticalWord(word, m3, m2 == WordMove.Vertical1 ? 1 : 0);
+                    AddVerticalWord(word, chosenCell, chosenMove == WordMove.Vertical1 ? 1 : 0);
             }
             else
             {
@@ -330,7 +330,7 @@ public class MGrid
         }
         float cellSize = this.cellSize(boardRectTransform);
         float remainingwidth = boardRectTransform.rect.width - (maxcol - mincol + 1) * cellSize;
-        float pureWidth = remainingwidth / 2;
+        float sideMargin = remainingwidth / 2;
         float delay = 0;
         for (int i = minrow, row = 0; i <= maxrow; ++i, ++row)
         {
@@ -339,7 +339,7 @@ public class MGrid
             {
                 if (gridCells[i, j].cell != null)
                 {
-                    gridCells[i, j].cell.setSizeAndPosition(new Vector3(pureWidth + col * cellSize, row * cellSize, 0), cellSize, !shuffle, shuffle ? 0 : delay, shuffle);
+                    gridCells[i, j].cell.setSizeAndPosition(new Vector3(sideMargin + col * cellSize, row * cellSize, 0), cellSize, !shuffle, shuffle ? 0 : delay, shuffle);
                     delay += (UnityEngine.Random.Range(0, 100) > 25 ? 1 : 0) * 0.04f;
                 }
             }
@@ -357,7 +357,7 @@ public class MGrid
         List<WordMove> moves = new List<WordMove>();
         if (lastWord.orientation == WordOrientation.Horizontal)
         {
-            int emptyCol = System.Array.FindIndex((int[])cellCounts_v, (int x) => x == 0);
+            int emptyCol = System.Array.FindIndex(cellCounts_v, (int x) => x == 0);
             if (emptyCol < maxCols)
             {
                 moves.Add(WordMove.Vertical1);
@@ -399,17 +399,17 @@ public class MGrid
         else
         {
             StackCell rootColumnCell = null;
-            var cl = lastWord.cells.FindAll(x => x.gridCell.segment() >= word.Count);
+            var fittingCells = lastWord.cells.FindAll(x => x.gridCell.segment() >= word.Count);
 
             int segmentLen = 0;
-            var xs = remoteData.newMethod && cl.Count > 0? cl[UnityEngine.Random.Range(0, cl.Count)] : lastWord.cells[1];
-            segmentLen = xs.gridCell.segment(ref rootColumnCell);
+            var anchorCell = remoteData.newMethod && fittingCells.Count > 0? fittingCells[UnityEngine.Random.Range(0, fittingCells.Count)] : lastWord.cells[1];
+            segmentLen = anchorCell.gridCell.segment(ref rootColumnCell);
             if (segmentLen >= word.Count)
             {
-                // The window is clamped so the new horizontal word covers column xs and stays
+                // The window is clamped so the new horizontal word covers anchorCell's column and stays
                 // inside the supporting segment.
-                int leftMost = Mathf.Max(rootColumnCell.gridCell.col, xs.gridCell.col - word.Count + 1);
-                int rightMost = Mathf.Min(rootColumnCell.gridCell.col + segmentLen - word.Count, xs.gridCell.col);
+                int leftMost = Mathf.Max(rootColumnCell.gridCell.col, anchorCell.gridCell.col - word.Count + 1);
+                int rightMost = Mathf.Min(rootColumnCell.gridCell.col + segmentLen - word.Count, anchorCell.gridCell.col);
                 moves.Add(WordMove.Horizontal);
                 cellGridPosition.Add(gridCells[rootColumnCell.gridCell.row, UnityEngine.Random.Range(leftMost, rightMost + 1)].cell);
                 props.Add(moveProbabilities[0]);
@@ -423,7 +423,7 @@ public class MGrid
                 props.Add(moveProbabilities[1]);
             }
 
-            segmentLen = System.Array.FindIndex((int[])cellCounts_v, (int x) => x == 0);
+            segmentLen = System.Array.FindIndex(cellCounts_v, (int x) => x == 0);
             if (segmentLen < maxCols)
             {
                 moves.Add(WordMove.Vertical1);
@@ -697,7 +697,7 @@ public class GridCell
     }
 }
 
-public static class XX
+public static class StackCellListExtensions
 {
     static int ii = 0;
     public static StackCell random(this List<StackCell> cells)

@@ -183,9 +183,9 @@ public class StackBoardController : MonoBehaviour
         });
 
         List<StackCell> newAllCells = new List<StackCell>();
-        foreach (WordObject wo1 in wordObjects)
+        foreach (WordObject wo in wordObjects)
         {
-            foreach (StackCell sc in wo1.cells)
+            foreach (StackCell sc in wo.cells)
             {
                 newAllCells.Add(sc);
             }
@@ -205,7 +205,7 @@ public class StackBoardController : MonoBehaviour
                     if (r >= 0)
                     {
                         wo.cells[i] = allCells[r];
-                        allCells.RemoveAt(r); ;
+                        allCells.RemoveAt(r);
                     }
                 }
             }
@@ -428,7 +428,7 @@ public class StackBoardController : MonoBehaviour
                     if (r >= 0)
                     {
                         wo.cells[i] = allCells[r];
-                        allCells.RemoveAt(r); ;
+                        allCells.RemoveAt(r);
                     }
                 }
             }
@@ -497,11 +497,11 @@ public class StackBoardController : MonoBehaviour
                 var mWords = words.Zip(mainWords, (k, v) => new { k, v })
                                   .ToDictionary(x => x.k, x => x.v);
 
-                var newList = mWords.Where(w => foundedWords.FindIndex((x) => x == w.Key) < 0).
+                var unfoundWords = mWords.Where(w => foundedWords.FindIndex((x) => x == w.Key) < 0).
                     ToDictionary(w => w.Key, w => w.Value);
 
-                words = new List<string>(newList.Keys);
-                mainWords = new List<string>(newList.Values);
+                words = new List<string>(unfoundWords.Keys);
+                mainWords = new List<string>(unfoundWords.Values);
                
                 if (wordObjects != null)
                 {
@@ -520,8 +520,8 @@ public class StackBoardController : MonoBehaviour
                     int wIndex = 0;
                     for (int i = 0; i < words.Count; i++)
                     {
-                        var wordD = new WordObject(transform, words[i], mainWords[i], StackCellPrefab, OnCellTouchDown, ref wIndex);
-                        wordObjects.Add(wordD);
+                        var wordObject = new WordObject(transform, words[i], mainWords[i], StackCellPrefab, OnCellTouchDown, ref wIndex);
+                        wordObjects.Add(wordObject);
                     }
                     wordObjects.shuffle();
                     grid.AddWords(wordObjects.ToList(), boardRectTransform);
@@ -649,7 +649,7 @@ public class StackBoardController : MonoBehaviour
                         selectedWordController.wrongWord();
                         // A selection whose first two cells share a row is horizontal; otherwise
                         // it is vertical.
-                        bool vertical = 1 == (touchedWord.Count > 1 ? touchedWord[0].row == touchedWord[1].row ? 0 : 1 : 1);
+                        bool vertical = touchedWord[0].row != touchedWord[1].row;
                         foreach (StackCell sc in touchedWord)
                         {
                             sc.OnWordFinished(vertical);

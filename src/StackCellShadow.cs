@@ -20,13 +20,13 @@ public class StackCellShadow : PooledMonobehaviour {
 
     public StackCellShadow Create(Transform parent)
     {
-        StackCellShadow stackCell = Get<StackCellShadow>(parent);
-        stackCell.color_dt = 0f;
+        StackCellShadow shadow = Get<StackCellShadow>(parent);
+        shadow.color_dt = 0f;
         // A move_dt above 1 stops the move Lerp until setSizeAndPosition starts a new move.
-        stackCell.move_dt = 10f;
-        stackCell.image.color = startColor;
-        stackCell.firstCreate = true;
-        return stackCell;
+        shadow.move_dt = 10f;
+        shadow.image.color = startColor;
+        shadow.firstCreate = true;
+        return shadow;
     }
 
     public void Init()

@@ -82,15 +82,15 @@ public class TopBoardController : MonoBehaviour {
     void OnTopGuide(params object[] parameters){
         foreach (VisibleWord visibleWord in parameters[0] as List<VisibleWord>)
         {
-            var id = TopWords.FindIndex(x => x.mainWord == visibleWord.wordObject.stackWord);
-            if (id>=0)
+            var wordIndex = TopWords.FindIndex(x => x.mainWord == visibleWord.wordObject.stackWord);
+            if (wordIndex>=0)
             {
-                var lid = LocalizationManager.IsRight2Left ? 
-                    TopWords[id].letters.FindIndex(x => !x.TopGuide):
-                    TopWords[id].letters.FindLastIndex(x => !x.TopGuide);
-                if (lid >= 0)
+                var letterIndex = LocalizationManager.IsRight2Left ? 
+                    TopWords[wordIndex].letters.FindIndex(x => !x.TopGuide):
+                    TopWords[wordIndex].letters.FindLastIndex(x => !x.TopGuide);
+                if (letterIndex >= 0)
                 {
-                    TopWords[id].letters[lid].TopGuide = true;
+                    TopWords[wordIndex].letters[letterIndex].TopGuide = true;
                     AudioManager.instance.Item_Play(AudioManager.ItemEnum.game_hintEffect);
                     TopBoardGuideUsedEvent.Raise();
                     break;
@@ -162,15 +162,13 @@ public class TopBoardController : MonoBehaviour {
             {
                 string nextSentence = normalLevelsHolder.currentLevel.sentences[i];
                 string modifiedSentence = nextSentence.Replace("#", "");
-                MatchCollection c = new Regex("#").Matches(nextSentence);
+                MatchCollection blanks = new Regex("#").Matches(nextSentence);
 
-                var wordsRange = words.GetRange(rangeIndex, c.Count);
-                rangeIndex += c.Count;
+                var wordsRange = words.GetRange(rangeIndex, blanks.Count);
+                rangeIndex += blanks.Count;
 
                 TopSentenceController sentenceController = TopSentencePrefab.Create(transform, new Vector2(0, 0),
                     modifiedSentence, screenWidth);
-                tempw = 150;
-                
                 tempw = 150;
                 for (; tempw > 20; tempw -= 5)
                 {
@@ -200,11 +198,11 @@ public class TopBoardController : MonoBehaviour {
             for (int i = 0; i < normalLevelsHolder.currentLevel.sentences.Count; i++)
             {
                 string nextSentence = normalLevelsHolder.currentLevel.sentences[i];
-                MatchCollection c = new Regex("#").Matches(nextSentence);
+                MatchCollection blanks = new Regex("#").Matches(nextSentence);
 
-                var hiddenWords = words.GetRange(rangeIndex, c.Count);
-                var mainWordRange = mainWords.GetRange(rangeIndex, c.Count);
-                rangeIndex += c.Count;
+                var hiddenWords = words.GetRange(rangeIndex, blanks.Count);
+                var mainWordRange = mainWords.GetRange(rangeIndex, blanks.Count);
+                rangeIndex += blanks.Count;
                 
                 // For right-to-left text the blanks are filled from the end of their range.
                 if (LocalizationManager.IsRight2Left)
@@ -229,10 +227,10 @@ public class TopBoardController : MonoBehaviour {
                         {
                             if (constantPart.Length > 0)
                             {
-                                var x1 = TopSentencePrefab.Create(transform, prefixPartPosition, constantPart, screenWidth,
+                                var sentencePart = TopSentencePrefab.Create(transform, prefixPartPosition, constantPart, screenWidth,
                                     fontSize);
-                                prefixPartPosition.x += x1.width;
-                                sentences.Add(x1);
+                                prefixPartPosition.x += sentencePart.width;
+                                sentences.Add(sentencePart);
                             }
 
                             startPosition.x = prefixPartPosition.x;
@@ -240,11 +238,11 @@ public class TopBoardController : MonoBehaviour {
                             // the leftover. For a height of 100 that means 80-unit cells lowered
                             // by 10.
                             startPosition.y = prefixPartPosition.y - (minTempw - minTempw * 0.8f) / 2;
-                            var w1 = TopWordPrefab.Create(transform, startPosition, mainWordRange[hidIndex],
+                            var blankWord = TopWordPrefab.Create(transform, startPosition, mainWordRange[hidIndex],
                                 hiddenWords[hidIndex], minTempw * 0.8f,
                                 foundedWords.FindIndex(f => f == hiddenWords[hidIndex]) >= 0);
-                            prefixPartPosition.x += w1.width;
-                            TopWords.Add(w1);
+                            prefixPartPosition.x += blankWord.width;
+                            TopWords.Add(blankWord);
                             constantPart = "";
                             hidIndex++;
                         }
@@ -253,10 +251,10 @@ public class TopBoardController : MonoBehaviour {
                 
                 if (constantPart.Length > 0)
                 {
-                    var cp = TopSentencePrefab.Create(transform, prefixPartPosition, constantPart, screenWidth,
+                    var sentencePart = TopSentencePrefab.Create(transform, prefixPartPosition, constantPart, screenWidth,
                         fontSize);
-                    prefixPartPosition.x += cp.width;
-                    sentences.Add(cp);
+                    prefixPartPosition.x += sentencePart.width;
+                    sentences.Add(sentencePart);
                 }
 
 
@@ -273,9 +271,9 @@ public class TopBoardController : MonoBehaviour {
 
                 for (int k = lastSentencesCounter; k < sentences.Count; k++)
                 {
-                    var topWordPartPosition = sentences[k].transform.localPosition;
-                    topWordPartPosition.x += beforeLeftGap;
-                    sentences[k].transform.localPosition = topWordPartPosition;
+                    var sentencePartPosition = sentences[k].transform.localPosition;
+                    sentencePartPosition.x += beforeLeftGap;
+                    sentences[k].transform.localPosition = sentencePartPosition;
                 }
 
                 lastTopWordsCounter = TopWords.Count;
@@ -310,18 +308,18 @@ public class TopBoardController : MonoBehaviour {
             {
                 tempw = w;
                 linesCount = 0;
-                tw = 0;
-                wl = 0;
+                lineWidth = 0;
+                wordWidth = 0;
                 foreach (TopWord topWord in topWords)
                 {
-                    wl = (int)((topWord.Length * tempw) + (tempw / 2f));
+                    wordWidth = (int)((topWord.Length * tempw) + (tempw / 2f));
 
-                    topWord.position.x = tw;
+                    topWord.position.x = lineWidth;
                     topWord.position.y = (-linesCount) * (tempw + 10);
-                    tw += wl;
-                    if (tw > screenWidth)
+                    lineWidth += wordWidth;
+                    if (lineWidth > screenWidth)
                     {
-                        tw = wl;
+                        lineWidth = wordWidth;
                         linesCount++;
                         topWord.position.x = 0;
                         topWord.position.y = (-linesCount) * (tempw + 10);
@@ -341,17 +339,17 @@ public class TopBoardController : MonoBehaviour {
             // that is 170.
             targetRect.height = ((linesCount + 1) * (tempw + 10) + 30);
             rectTransform.sizeDelta = targetRect.size;
-            foreach (var topWords in groups)
+            foreach (var lineWords in groups)
             {
-                var sttt = 0;
-                foreach (var topWord in topWords)
+                var lineLetterCount = 0;
+                foreach (var topWord in lineWords)
                 {
-                    sttt += topWord.Length;
+                    lineLetterCount += topWord.Length;
                 }
 
-                startGap.x = (screenWidth - (sttt * tempw + (topWords.Count - 1) * (tempw / 2f))) / 2f;
+                startGap.x = (screenWidth - (lineLetterCount * tempw + (lineWords.Count - 1) * (tempw / 2f))) / 2f;
 
-                foreach (TopWord w in topWords)
+                foreach (TopWord w in lineWords)
                     TopWords.Add(TopWordPrefab.Create(transform, startGap + w.position, w.mainWord, w.word, tempw,
                         foundedWords.FindIndex(x => x == w.word) >= 0));
             }
@@ -400,7 +398,7 @@ public class TopBoardController : MonoBehaviour {
 
 
     public Gameplay_RemoteConfigData gameplayRemoteData;
-    int screenWidth, tempw = 0, linesCount = 0, tw = 0, wl = 0;
+    int screenWidth, tempw = 0, linesCount = 0, lineWidth = 0, wordWidth = 0;
 
 }
 

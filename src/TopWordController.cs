@@ -111,7 +111,7 @@ public class TopWordController : PooledMonobehaviour
 		// exceed letters.Count.
 		IEnumerable<IGrouping<int, StackCell>> columns = touchedWord.GroupBy(x => x.gridCell.col);
 
-		IEnumerable<IOrderedEnumerable<StackCell>> rows = columns.Select(group => group.OrderBy(y => y.gridCell.row));
+		IEnumerable<IOrderedEnumerable<StackCell>> sortedColumns = columns.Select(group => group.OrderBy(y => y.gridCell.row));
 
 		Transform parent = parameters[2] as Transform;
 
@@ -122,28 +122,28 @@ public class TopWordController : PooledMonobehaviour
 			// This start index matches the tile order built in Create: for left-to-right text,
 			// letters[Count-1] holds the first character.
 			int letterIndex = I2Helper.IsRTL ? 0 : touchedWord.Count - 1;
-			int toduplicateWord = 0;
+			int launchOrder = 0;
 
-			foreach (var row in rows) {
+			foreach (var column in sortedColumns) {
 				// Every letter, in every column, uses the top anchor of the first cell of the
 				// first column.
-				StackCell FirstCell_Top = rows.ElementAt(0).ElementAt(0);
+				StackCell FirstCell_Top = sortedColumns.ElementAt(0).ElementAt(0);
 
 
-				foreach (var cell in row) {
+				foreach (var cell in column) {
 					AnimatedLetterPrefab animatedLetter = animatedLetterPrefab.Create(parent,
 						(cell.center).transform.position, letters[letterIndex].transform.position,
 						FirstCell_Top.top_t.position, cell.rectTransform.sizeDelta,
 						letters[letterIndex].rectTransform.sizeDelta, cell.letter,
 						false,
-						letterIndex, toduplicateWord);
+						letterIndex, launchOrder);
 
 					animatedLetter.OnDestroyEvent += OnAnimatedLetterDestroy;
 					animatedLetters.Add(animatedLetter);
 
 					// Running count across all columns, passed to each animated letter in launch
 					// order.
-					toduplicateWord++;
+					launchOrder++;
 					if (I2Helper.IsRTL) {
 						letterIndex++;
 					}
