@@ -58,16 +58,15 @@ public class AfterGame : MonoBehaviour {
         {
             // levelNum_current already points to the next level, so minus one is the level just
             // solved, e.g. 12 means level 11 was solved.
-            int temp = StartManager.levelNum_current - 1;
-            solvedLevelNum = temp;
+            solvedLevelNum = StartManager.levelNum_current - 1;
 	       
             if (gameplayRemoteData.nextLevelBtn_showLevel )
             {
 	           
 	            // Right-to-left languages put the number first, e.g. "11 Level".
 	            buttonText.text =LocalizationManager.IsRight2Left? 
-		            temp + " "+ levelString_localize : 
-		            levelString_localize +" "+ temp; 
+		            solvedLevelNum + " "+ levelString_localize : 
+		            levelString_localize +" "+ solvedLevelNum; 
 	            
             }
             else

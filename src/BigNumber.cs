@@ -243,7 +243,7 @@ public class BigNumber
             value = value.Replace(match.Value, "").Replace(".","");
             // Pads with three zeros per suffix step after the first digit run. For example, "1.5K"
             // becomes "15" and then "1500", because padding counts only the 1 before the dot.
-            value = value.PadRight(numberMatches[0].Value.Length + (int)alphabetIndex * 3, '0');
+            value = value.PadRight(numberMatches[0].Value.Length + alphabetIndex * 3, '0');
 
             return (BigNumber)value;
         }
@@ -305,15 +305,15 @@ public class BigNumber
 
         BigNumber ret = left.floatToBig();
 
-        var tmp10 = BigInteger.Pow(ret.bigInteger, exponent);
+        var scaledPower = BigInteger.Pow(ret.bigInteger, exponent);
 
         BigInteger tmpDivider = 10;
         tmpDivider = BigInteger.Pow(tmpDivider, ret.dPoints * exponent);
 
-        ret.bigInteger = tmp10 / tmpDivider;
+        ret.bigInteger = scaledPower / tmpDivider;
         // The remainder becomes the new fraction. For example, 1.5^2 is 15^2 = 225 with divider
         // 100, giving integer 2 and dc 0.25.
-        ret.dc = double.Parse ("0." + (tmp10 % tmpDivider).ToString ().PadLeft (ret.dPoints * exponent, '0'), CultureInfo.InvariantCulture);
+        ret.dc = double.Parse ("0." + (scaledPower % tmpDivider).ToString ().PadLeft (ret.dPoints * exponent, '0'), CultureInfo.InvariantCulture);
         ret.dPoints = 0;
         return ret;
     }
@@ -400,15 +400,15 @@ public class BigNumber
         BigNumber leftRet = left.floatToBig();
         BigNumber rightRet = right.floatToBig();
 
-        var tmp10 = leftRet.bigInteger * rightRet.bigInteger;
+        var scaledProduct = leftRet.bigInteger * rightRet.bigInteger;
 
         BigInteger tmpDivider = 10;
         // Both operands are scaled, so the product carries the sum of their decimal places. For
         // example, 1.5 * 2.5 is 15 * 25 = 375 over 100, giving 3 and dc 0.75.
         tmpDivider =  BigInteger.Pow (tmpDivider, leftRet.dPoints + rightRet.dPoints);
 
-        leftRet.bigInteger = tmp10 / tmpDivider;
-        leftRet.dc = double.Parse ("0." + (tmp10 % tmpDivider).ToString ().PadLeft (leftRet.dPoints + rightRet.dPoints, '0'), CultureInfo.InvariantCulture);
+        leftRet.bigInteger = scaledProduct / tmpDivider;
+        leftRet.dc = double.Parse ("0." + (scaledProduct % tmpDivider).ToString ().PadLeft (leftRet.dPoints + rightRet.dPoints, '0'), CultureInfo.InvariantCulture);
         leftRet.dPoints = 0;
         return leftRet;
     }
@@ -599,7 +599,7 @@ public class BigNumber
             numbers = bigInteger.ToString();
             if (!rounded)
             {
-                numbers += "." + (Math.Truncate(dc * (int)Math.Pow(10.0, (double)MaxNumbers)) / (int)Math.Pow(10.0, (double)MaxNumbers)).ToString(CultureInfo.InvariantCulture).Replace("0.", "").Replace("0/", "");
+                numbers += "." + (Math.Truncate(dc * (int)Math.Pow(10.0, MaxNumbers)) / (int)Math.Pow(10.0, MaxNumbers)).ToString(CultureInfo.InvariantCulture).Replace("0.", "").Replace("0/", "");
             }
 
 
@@ -622,7 +622,7 @@ public class BigNumber
 
         // One suffix step per three digits. For example, 1234567 has 7 digits, giving vahedIndex 3
         // and the suffix "M", shown as "1.23m".
-        int vahedIndex = (int)Mathf.Ceil (((float)strLen / 3f));
+        int vahedIndex = (int)Mathf.Ceil ((strLen / 3f));
 
         var numberLen = strLen - (MaxNumbers * (vahedIndex - 1));
 

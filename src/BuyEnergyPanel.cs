@@ -32,9 +32,9 @@ public class BuyEnergyPanel : MonoBehaviour
             // are active.
             m_HeartsObjects[i].SetActive(m_EnergyInfo.CurrentValue - 1 >= i);
         }
-        int val = m_EnergyInfo.MaxValue - m_EnergyInfo.CurrentValue;
-        extraHeartsText.text = string.Format("+{0}", val);
-        coinsText.text = string.Format("{0}", val * 25);
+        int missingHearts = m_EnergyInfo.MaxValue - m_EnergyInfo.CurrentValue;
+        extraHeartsText.text = string.Format("+{0}", missingHearts);
+        coinsText.text = string.Format("{0}", missingHearts * 25);
     }
     void Update()
     {
@@ -63,8 +63,8 @@ public class BuyEnergyPanel : MonoBehaviour
             Button_Close();
             return;
         }
-        int val = m_EnergyInfo.MaxValue - m_EnergyInfo.CurrentValue;
-        bool enoughMoney = coinInfo_script.Coin_isEnough(25 * val);
+        int missingHearts = m_EnergyInfo.MaxValue - m_EnergyInfo.CurrentValue;
+        bool enoughMoney = coinInfo_script.Coin_isEnough(25 * missingHearts);
         if (enoughMoney == false)
         {
             buttonManager_script.SetNextMenu(ButtonManager.MenuEnum.shop);
@@ -73,8 +73,8 @@ public class BuyEnergyPanel : MonoBehaviour
 
         // Coins are taken before energy is raised. With 2 lives missing, 50 coins are charged for
         // +2.
-        coinInfo_script.Coin_ChangeInstant(-25 * val);
-        m_EnergyInfo.IncreaseValue(val);
+        coinInfo_script.Coin_ChangeInstant(-25 * missingHearts);
+        m_EnergyInfo.IncreaseValue(missingHearts);
         m_Buttons.Button_goBackMenu();
     }
 }

@@ -190,9 +190,8 @@ public class DailyGameInfo : TimerController
 
     public CountDownClass TimerText()
     {
-        CountDownClass countDownClass = CountDown_String(lastDate,
+        return CountDown_String(lastDate,
                 new TimeSpan(hourCooldown, 0, 0));
-        return countDownClass;
     }
 
     public void UpdateStage(int targetInt, bool isReset = false)

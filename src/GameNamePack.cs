@@ -52,10 +52,10 @@ public class GameNamePack : MonoBehaviour
         // than letters.
         for (int i = 0; i < gameName.Length && i < allGameNameCells.Length; i++)
         {
-            string stringThis = gameName.Substring(i, 1);
+            string letter = gameName.Substring(i, 1);
 
             // A space uses no cell. It starts a new row one step lower.
-            if (stringThis == " ")
+            if (letter == " ")
             {
                 xFactor = 0;
                 yFactor--;
@@ -63,7 +63,7 @@ public class GameNamePack : MonoBehaviour
                 continue;
             }
 
-            allGameNameCells[cellIndex].SetInfo(stringThis, xFactor, yFactor, rtlFactor, startXPos);
+            allGameNameCells[cellIndex].SetInfo(letter, xFactor, yFactor, rtlFactor, startXPos);
             allGameNameCells[cellIndex].ObjectActivation(true);
             // Each new letter moves to the back, so earlier letters draw on top of later ones.
             allGameNameCells[cellIndex].transform.SetAsFirstSibling();
@@ -82,13 +82,13 @@ public class GameNamePack : MonoBehaviour
     {
         string[] allWords = gameName.Split(' ');
 
-        float maxWord = 0;
+        float maxWordLength = 0;
 
         for (int i = 0; i < allWords.Length; i++)
         {
-            if (maxWord < allWords[i].Length)
+            if (maxWordLength < allWords[i].Length)
             {
-                maxWord = allWords[i].Length;
+                maxWordLength = allWords[i].Length;
             }
         }
 
@@ -96,6 +96,6 @@ public class GameNamePack : MonoBehaviour
 
         // Shifts the rows by half the longest word. For example, 6 letters at width 100 gives
         // -300, or +300 for right-to-left. At least one cell is required.
-        return (maxWord / 2) * -allGameNameCells[0].objectRect.rect.width * rtlFactor;
+        return (maxWordLength / 2) * -allGameNameCells[0].objectRect.rect.width * rtlFactor;
     }
 }

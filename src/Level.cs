@@ -56,14 +56,14 @@ public class Level
             dailySprites = Resources.LoadAll<Sprite>(LocalizationManager.CurrentLanguage + "_LevelsPics").ToList();
         }
 
-        string mainWordsText = (LevelsSheetManager.getSheetData(levelType).levelsSheetPath + index).FromTerm(true);
+        string rawWordsText = (LevelsSheetManager.getSheetData(levelType).levelsSheetPath + index).FromTerm(true);
 
         if (index ==LevelHolder.levelNum_last )
         {
             // Saved progress is cleared only when the newest level's stored word text differs from
             // the sheet. It must run before the text is overwritten below, and on a first run with
             // no saved key nothing is cleared.
-            if (PlayerPrefs.HasKey(keyName_MainWords(levelType)) && PlayerPrefs.GetString(keyName_MainWords(levelType)) !=  mainWordsText)
+            if (PlayerPrefs.HasKey(keyName_MainWords(levelType)) && PlayerPrefs.GetString(keyName_MainWords(levelType)) !=  rawWordsText)
             {
                 TopBoardController.ClearPrefs();
                 FoundedWordsArray.ClearPrefs();
@@ -75,7 +75,7 @@ public class Level
 
         if (index ==LevelHolder.levelNum_last )
         {
-            PlayerPrefs.SetString(keyName_MainWords(levelType), mainWordsText);
+            PlayerPrefs.SetString(keyName_MainWords(levelType), rawWordsText);
         }
 
 
@@ -84,12 +84,12 @@ public class Level
         stackWords.Clear();
         // Word keys drop zero-width non-joiners and all spaces and fold alef-madda into plain
         // alef, so "آب ب" becomes "ابب".
-        stackWords.AddRange(mainWordsText.Replace('\u200C', ' ').Replace(" ", "")
+        stackWords.AddRange(rawWordsText.Replace('\u200C', ' ').Replace(" ", "")
             .Replace('آ', 'ا').Split(','));
-        var stackWordsText = (LevelsSheetManager.getSheetData(levelType).levelsSheetPath + index).FromTerm(false);
+        var shapedWordsText = (LevelsSheetManager.getSheetData(levelType).levelsSheetPath + index).FromTerm(false);
         mainWords.Clear();
         mainWords.AddRange(
-            stackWordsText.Replace('\u200C', ' ').Replace("  ", " ").Split(','));
+            shapedWordsText.Replace('\u200C', ' ').Replace("  ", " ").Split(','));
         
         if (I2Helper.IsRTL)
         {

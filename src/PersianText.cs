@@ -22,15 +22,15 @@ public class PersianText : Text
             if (multiColor)
             {
                 string newText = "";
-                float H = 0;
+                float hue = 0;
                 // Spreads hues evenly over the characters. With 4 characters, the hues are 0.25,
                 // 0.5, 0.75 and 1.0. Alpha follows the component's colour.
-                float diferent = 1f / fixedText.Length;
-                for (int I = 0; I < fixedText.Length; I++)
+                float hueStep = 1f / fixedText.Length;
+                for (int i = 0; i < fixedText.Length; i++)
                 {
-                    Color c = Color.HSVToRGB(H += diferent, 1, 1);
+                    Color c = Color.HSVToRGB(hue += hueStep, 1, 1);
                     c.a = color.a;
-                    newText += "<color=#" + ColorUtility.ToHtmlStringRGBA(c) + ">" + fixedText.ToCharArray()[I].ToString() + "</color>";
+                    newText += "<color=#" + ColorUtility.ToHtmlStringRGBA(c) + ">" + fixedText.ToCharArray()[i].ToString() + "</color>";
                 }
                 return newText;
             }

@@ -10,15 +10,13 @@ public class TimerController : ScriptableObject
     {
         System.TimeSpan timeRemain = (duration - (System.DateTime.Now - startTime));
 
-        CountDownClass countDownClass = new CountDownClass(timeRemain);
-        return countDownClass;
+        return new CountDownClass(timeRemain);
     }
     public CountDownClass CountDown_String(System.DateTime startTime, System.TimeSpan duration)
     {
         System.TimeSpan timeRemain = (duration - (System.DateTime.Now - startTime));
 
-        CountDownClass countDownClass = new CountDownClass(TimerString(timeRemain), timeRemain);
-        return countDownClass;
+        return new CountDownClass(TimerString(timeRemain), timeRemain);
     }
 
     /// <summary>
@@ -27,11 +25,9 @@ public class TimerController : ScriptableObject
     /// </summary>
     public string TimerString(System.TimeSpan timer)
     {
-        string timeString = (timer.Hours > 9 ? timer.Hours.ToString() : "0" + timer.Hours) + ':' +
+        return (timer.Hours > 9 ? timer.Hours.ToString() : "0" + timer.Hours) + ':' +
             (timer.Minutes > 9 ? timer.Minutes.ToString() : "0" + timer.Minutes) + ':' +
             (timer.Seconds > 9 ? timer.Seconds.ToString() : "0" + timer.Seconds);
-
-        return timeString;
     }
 
 }

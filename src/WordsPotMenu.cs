@@ -137,7 +137,7 @@ public class WordsPotMenu : MonoBehaviour
     {
         // For example, 7 found words out of a potMax of 10 gives 0.7; reaching 1 starts the next
         // loop and resets the count before the reward is given.
-        float newFillAmount = (float)foundedCount_current / (float)foundedCount_max;
+        float newFillAmount = (float)foundedCount_current / foundedCount_max;
 
         fillAmountManager_script.StartData(circleBar_image.fillAmount, newFillAmount);
 
@@ -246,7 +246,7 @@ public class WordsPotMenu : MonoBehaviour
 
 
         //Refresh Bar
-        progressBar_image.fillAmount = (float)foundedCount_current / (float)foundedCount_max;
+        progressBar_image.fillAmount = (float)foundedCount_current / foundedCount_max;
 
 
         coin_text.text = $"+{wordsPotInfo_currentLevel.coin}";
@@ -255,9 +255,9 @@ public class WordsPotMenu : MonoBehaviour
 
 
 
-    void WordPref_create(int num)
+    void WordPref_create(int count)
     {
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < count; i++)
         {
             Instantiate(wordPref, listParent);
         }
