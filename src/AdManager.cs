@@ -35,15 +35,15 @@ public class AdManager : MonoBehaviour {
   /// </summary>
   private bool CheckAvailable() {
     var enable = false;
-    var getArrayInt = PlayerPrefsX.GetIntArray("watchInfo", 0, 3);
-    if (System.DateTime.Now.Day != getArrayInt[1] || System.DateTime.Now.Month != getArrayInt[2]) {
-      getArrayInt[0] = 0;
-      getArrayInt[1] = System.DateTime.Now.Day;
-      getArrayInt[2] = System.DateTime.Now.Month;
+    var watchInfo = PlayerPrefsX.GetIntArray("watchInfo", 0, 3);
+    if (System.DateTime.Now.Day != watchInfo[1] || System.DateTime.Now.Month != watchInfo[2]) {
+      watchInfo[0] = 0;
+      watchInfo[1] = System.DateTime.Now.Day;
+      watchInfo[2] = System.DateTime.Now.Month;
       enable = true;
-      PlayerPrefsX.SetIntArray("watchInfo", getArrayInt);
+      PlayerPrefsX.SetIntArray("watchInfo", watchInfo);
     }
-    else if (getArrayInt[0] < ad_data.adPerDay)
+    else if (watchInfo[0] < ad_data.adPerDay)
       enable = true;
 
     return enable;
@@ -53,9 +53,9 @@ public class AdManager : MonoBehaviour {
   /// Counts a view only once its reward is granted, so unfinished views do not use the daily limit.
   /// </summary>
   private void SetAdWatchInfo() {
-    var getArrayWatch = PlayerPrefsX.GetIntArray("watchInfo", 0, 3);
-    getArrayWatch[0]++;
-    PlayerPrefsX.SetIntArray("watchInfo", getArrayWatch);
+    var watchInfo = PlayerPrefsX.GetIntArray("watchInfo", 0, 3);
+    watchInfo[0]++;
+    PlayerPrefsX.SetIntArray("watchInfo", watchInfo);
   }
 
   public void Button_ShowAd() {

@@ -45,28 +45,28 @@ public class AdCall_AdMob : MonoBehaviour
     {
         if (!isInitialized)
         {
-            List<string> list = new List<string>();
-            list.Add("70846522203506748D654B4AE3CFCD0B");
-            list.Add("8484687680BAB0076E06BD46A91ACC60");
-            list.Add("883373264EE1044F377AA7A7314ABCD2");
-            list.Add("A5D26C7EBBBB708E9784E79F15609C9B");
-            list.Add("7EF4B570982040EAB415F342329A5C56");
-            list.Add("4256D71D346E677E6C198BE57BD8DF60");
-            list.Add("11C7A858239C1387EB4C4243156EED44");
-            list.Add("9F7841D7546655E554B3B5924D5C7A42");
-            list.Add("95C89FC40792A082548E89439A9BD5E9");
-            list.Add("7E160E6EE1C99344741B80C47C094A74");
-            list.Add("6072E3689B29CEB25D4CE1A57F3FC42B");
-            list.Add("66BDAA8D4F16AB990D5832722C230929");
-            list.Add("6072E3689B29CEB25D4CE1A57F3FC42B");
-            list.Add("54DF38DC0F98F1F5C0E78E732E9A6192");
-            list.Add("4570031C038E8FCCF7415A9B7916C35E");
-            list.Add("B4195857D44052BF35B53CF11AB8092E");
-            list.Add("6361ce3b0b5ac48e2ca1955e9efea115");
-            list.Add("aff1505e788d846a37126b6f9ba2e7fa");
+            List<string> testDeviceIds = new List<string>();
+            testDeviceIds.Add("70846522203506748D654B4AE3CFCD0B");
+            testDeviceIds.Add("8484687680BAB0076E06BD46A91ACC60");
+            testDeviceIds.Add("883373264EE1044F377AA7A7314ABCD2");
+            testDeviceIds.Add("A5D26C7EBBBB708E9784E79F15609C9B");
+            testDeviceIds.Add("7EF4B570982040EAB415F342329A5C56");
+            testDeviceIds.Add("4256D71D346E677E6C198BE57BD8DF60");
+            testDeviceIds.Add("11C7A858239C1387EB4C4243156EED44");
+            testDeviceIds.Add("9F7841D7546655E554B3B5924D5C7A42");
+            testDeviceIds.Add("95C89FC40792A082548E89439A9BD5E9");
+            testDeviceIds.Add("7E160E6EE1C99344741B80C47C094A74");
+            testDeviceIds.Add("6072E3689B29CEB25D4CE1A57F3FC42B");
+            testDeviceIds.Add("66BDAA8D4F16AB990D5832722C230929");
+            testDeviceIds.Add("6072E3689B29CEB25D4CE1A57F3FC42B");
+            testDeviceIds.Add("54DF38DC0F98F1F5C0E78E732E9A6192");
+            testDeviceIds.Add("4570031C038E8FCCF7415A9B7916C35E");
+            testDeviceIds.Add("B4195857D44052BF35B53CF11AB8092E");
+            testDeviceIds.Add("6361ce3b0b5ac48e2ca1955e9efea115");
+            testDeviceIds.Add("aff1505e788d846a37126b6f9ba2e7fa");
             // The device IDs must be applied before MobileAds.Initialize so that the first
             // requests already use this configuration.
-            requestConfiguration = new RequestConfiguration.Builder().SetTestDeviceIds(list).build();
+            requestConfiguration = new RequestConfiguration.Builder().SetTestDeviceIds(testDeviceIds).build();
 
             MobileAds.SetRequestConfiguration(requestConfiguration);
             Debug.Log("Ad Mob - Initializing.... ");
@@ -199,12 +199,12 @@ public class AdCall_AdMob : MonoBehaviour
     /// </summary>
     private void CreateAndLoadBannerAd(string adUnitId)
     {
-        int width = (pixelsToBannerSize(Screen.width) - AdSize.Banner.Width) / 2;        
+        int x = (pixelsToBannerSize(Screen.width) - AdSize.Banner.Width) / 2;        
         // The vertical offset takes the top of the safe area minus the banner height in pixels,
         // then converts to units, so the banner sits at the bottom of the safe area.
-        int height = pixelsToBannerSize(Mathf.RoundToInt(Screen.safeArea.y + Screen.safeArea.height) - bannerSizeToPixels(AdSize.Banner.Height));
+        int y = pixelsToBannerSize(Mathf.RoundToInt(Screen.safeArea.y + Screen.safeArea.height) - bannerSizeToPixels(AdSize.Banner.Height));
 
-        bannerView = new BannerView(adUnitId, AdSize.Banner, width, height);
+        bannerView = new BannerView(adUnitId, AdSize.Banner, x, y);
 
 
         bannerView.OnAdLoaded += (sender, args) =>

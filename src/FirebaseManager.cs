@@ -124,8 +124,7 @@ public class FirebaseManager : MonoBehaviour
         }
         // A zero cache expiry asks for fresh values on every launch, which the backend may
         // throttle.
-        var fetchTask = FirebaseRemoteConfig.FetchAsync(TimeSpan.Zero);
-        return fetchTask;
+        return FirebaseRemoteConfig.FetchAsync(TimeSpan.Zero);
     }
     // When the app starts, check to make sure that we have
     // the required dependencies to use Firebase, and if not,

@@ -12,9 +12,9 @@ public static class LinkParser
     /// </summary>
     public static Links Parse(byte[] parseByte)
     {
-        var newLinkParse = new Links();
+        var links = new Links();
 
-        var clicktrackerstemp = new List<string>();
+        var clickTrackers = new List<string>();
 
         var urlSize = new byte[4];
         // Input shorter than 4 bytes makes Array.Copy throw.
@@ -49,18 +49,17 @@ public static class LinkParser
             var clicktrackerinArray = new byte[clicktrackersinSizeInt];
             Array.Copy(parseByte, counter + 4, clicktrackerinArray, 0, clicktrackersinSizeInt);
 
-            var clicktrackerin = System.Text.Encoding.UTF8.GetString(clicktrackerinArray);
-            clicktrackerstemp.Add(clicktrackerin);
+            clickTrackers.Add(System.Text.Encoding.UTF8.GetString(clicktrackerinArray));
 
             counter += 4 + clicktrackersinSizeInt;
         }
 
-        newLinkParse.Url = url;
+        links.Url = url;
 
-        newLinkParse.Clicktrackers = clicktrackerstemp.ToArray();
+        links.Clicktrackers = clickTrackers.ToArray();
 
 
-        return newLinkParse;
+        return links;
     }
 
 

@@ -150,7 +150,7 @@ public class AdZone
             DropdownList<string> dropdown = new DropdownList<string>();
             dropdown.Add("None", "None");
             if (engine != null)
-                foreach (var zonez in engine.VideoAdZones) dropdown.Add(zonez, zonez);
+                foreach (var videoZone in engine.VideoAdZones) dropdown.Add(videoZone, videoZone);
             return dropdown;
         }
     }

@@ -87,32 +87,32 @@ public class RemoteData : MonoBehaviour
         switch (index)
         {
             case 0:
-                var dicTemp =
+                var freeCoinsValues =
                     JsonConvert.DeserializeObject<Dictionary<string, string>>(
                         Firebase.RemoteConfig.FirebaseRemoteConfig.GetValue(dicNames[index])
                             .StringValue);
                 // Every listed key must be in the remote JSON; a missing one throws
                 // KeyNotFoundException.
-                freeCoins["insta"] = dicTemp["insta"].ToString();
-                freeCoins["telegram"] = dicTemp["telegram"].ToString();
-                freeCoins["game1"] = dicTemp["game1"].ToString();
-                freeCoins["star"] = dicTemp["star"].ToString();
+                freeCoins["insta"] = freeCoinsValues["insta"].ToString();
+                freeCoins["telegram"] = freeCoinsValues["telegram"].ToString();
+                freeCoins["game1"] = freeCoinsValues["game1"].ToString();
+                freeCoins["star"] = freeCoinsValues["star"].ToString();
                 break;
             case 1:
-                var dicTemp2 =
+                var shopValues =
                     JsonConvert.DeserializeObject<Dictionary<string, string>>(
                         Firebase.RemoteConfig.FirebaseRemoteConfig.GetValue(dicNames[index])
                             .StringValue);
                 // Packs are numbered 1 to 7, so i runs 1..7 and reads name1..count7.
                 for (int i = 1; i < 8; i++)
                 {
-                    string str = "name" + i.ToString();
-                    shop[str] = dicTemp2[str].ToString();
-                    str = "cost" + i.ToString();
-                    shop[str] = dicTemp2[str].ToString();
-                    str = "count" + i.ToString();
-                    shop[str] = dicTemp2[str].ToString();
-                    Debug.Log(str + "   " + shop[str]);
+                    string key = "name" + i.ToString();
+                    shop[key] = shopValues[key].ToString();
+                    key = "cost" + i.ToString();
+                    shop[key] = shopValues[key].ToString();
+                    key = "count" + i.ToString();
+                    shop[key] = shopValues[key].ToString();
+                    Debug.Log(key + "   " + shop[key]);
                 }
 
                 break;

@@ -37,11 +37,10 @@ public class VideoAd : MonoBehaviour
     /// </summary>
     DropdownList<string>  zones{
         get {
-            var settingLoaded =setting;
             var list = new DropdownList<string>();
 
             list.Add("None","none");
-            foreach (var item in settingLoaded.VideoZones)
+            foreach (var item in setting.VideoZones)
             {
                 list.Add(item.zoneName, item.zoneName);
             }
