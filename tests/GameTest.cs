@@ -71,12 +71,14 @@ public abstract class GameTest : IDisposable
     {
         var todo = (words.Length > 0 ? words : Level.Instance.stackWords.Except(Level.Instance.foundedWords)).ToList();
         string screen = null;
+        int waits = 0;
         while (todo.Count > 0)
         {
             var word = todo.FirstOrDefault(w => SwipeFor(w) != null);
             if (word == null)
             {
-                // Tiles still falling: a frame later.
+                // Tiles still falling: a frame later, for at most three seconds.
+                Assert.True(waits++ < 60, "no word of " + string.Join(" ", todo) + " on the board");
                 host.Do("wait 0.05");
                 continue;
             }
